@@ -1,0 +1,33 @@
+using System;
+using System.Windows.Forms;
+using System.Drawing;
+
+namespace PortableKanban
+{
+	/// <summary>
+	/// Use attach mouse wheel filter onto your form to support mouse wheel scrolling in the controls,
+	/// with focus on other controls or non-scrollable controls. 
+	/// </summary>
+	public class MouseWheelFilter : IMessageFilter
+	{
+		public MouseWheelFilter()
+		{
+		}
+
+		public bool PreFilterMessage(ref Message m)
+		{
+			if(m.Msg == 522 || m.Msg == 526) // WM_MOUSEWHEEL = 0x20A, WM_MOUSEHWHEEL = 0x20E
+			{
+				IntPtr intPtr = Win32.WindowFromPoint((Win32.POINT)new Point((int)m.LParam));
+				// Only forwards when the pointer is over a different window than the one receiving
+				// the message, which avoids resending it to itself.
+				if(intPtr != m.HWnd)
+				{
+					Win32.SendMessage(intPtr, m.Msg, m.WParam, m.LParam);
+					return true;
+				}
+			}
+			return false;
+		}
+	}
+}

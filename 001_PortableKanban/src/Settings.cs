@@ -1,0 +1,228 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Net;
+using System.Runtime.Serialization;
+using System.Text;
+using System.ComponentModel;
+using PortableKanban.Data;
+using ServiceStack.Text;
+using System.Threading;
+namespace PortableKanban
+{
+	[Serializable]
+	public sealed class Settings
+	{
+		/// <summary>
+		/// Double-checked lock: _instance is volatile so a thread skipping the lock sees a fully
+		/// built object. The first caller loads the file once.
+		/// </summary>
+		public static Settings Instance
+		{
+			get
+			{
+				if (Settings._instance == null)
+				{
+					lock (Settings._syncRoot)
+					{
+						if (Settings._instance == null)
+						{
+							Settings._instance = Settings.Load();
+						}
+					}
+				}
+				return Settings._instance;
+			}
+		}
+		[IgnoreDataMember]
+		public bool LoadStatus
+		{
+			get;
+			private set;
+		}
+		[IgnoreDataMember]
+		public bool SaveStatus
+		{
+			get;
+			private set;
+		}
+		public Settings()
+		{
+			this.RoamingSettings = new RoamingSettings();
+			this.LocalSettingsMap = new Dictionary<string, LocalSettings>();
+		}
+		private static Settings Load()
+		{
+			if (File.Exists(Paths.ConfigFile))
+			{
+				try
+				{
+					Settings.SetJsonSerializationRoutines();
+					JsonSerializer<Settings> serializer = new JsonSerializer<Settings>();
+					using (StreamReader streamReader = new StreamReader(Paths.ConfigFile, Encoding.UTF8))
+					{
+						Settings settings = serializer.DeserializeFromReader(streamReader);
+						settings.LoadStatus = true;
+						settings.SaveStatus = true;
+						// Load runs inside the Instance getter's lock; Monitor is reentrant, so
+						// taking _syncRoot again on the same thread does not block.
+						object syncRoot = Settings._syncRoot;
+						bool lockTaken = false;
+						try
+						{
+							Monitor.Enter(syncRoot, ref lockTaken);
+							Settings._instance = settings;
+						}
+						finally
+						{
+							if (lockTaken)
+							{
+								Monitor.Exit(syncRoot);
+							}
+						}
+					}
+				}
+				catch
+				{
+				}
+			}
+			// Reached when the file is absent or reading or parsing it throws; defaults replace
+			// it, and LoadStatus stays false.
+			if (Settings._instance == null)
+			{
+				object syncRoot2 = Settings._syncRoot;
+				bool lockTaken2 = false;
+				try
+				{
+					Monitor.Enter(syncRoot2, ref lockTaken2);
+					Settings._instance = new Settings();
+				}
+				finally
+				{
+					if (lockTaken2)
+					{
+						Monitor.Exit(syncRoot2);
+					}
+				}
+			}
+			return Settings._instance;
+		}
+		public void Save()
+		{
+			StreamWriter streamWriter = null;
+			JsonSerializer<Settings> jsonSerializer = null;
+			try
+			{
+				Settings.SetJsonSerializationRoutines();
+				jsonSerializer = new JsonSerializer<Settings>();
+				// Overwrites the file in place; a failure during writing can leave it partial, and
+				// SaveStatus turns false.
+				streamWriter = new StreamWriter(Paths.ConfigFile, false, Encoding.UTF8);
+				jsonSerializer.SerializeToWriter(this, streamWriter);
+				this.SaveStatus = true;
+			}
+			catch
+			{
+				this.SaveStatus = false;
+			}
+			finally
+			{
+				if (jsonSerializer != null)
+				{
+					jsonSerializer = null;
+				}
+				if (streamWriter != null)
+				{
+					streamWriter.Close();
+					streamWriter = null;
+				}
+			}
+		}
+		public RoamingSettings RoamingSettings
+		{
+			get;
+			set;
+		}
+		/// <summary>
+		/// Kept out of the JSON; only LocalSettingsMap holds per-machine values.
+		/// </summary>
+		[IgnoreDataMember]
+		public LocalSettings LocalSettings
+		{
+			get
+			{
+				// Settings are kept per host: an unknown host gets fresh defaults added to the
+				// map, so the next Save writes them.
+				if (this.LocalSettingsMap.ContainsKey(Settings.MachineName))
+				{
+					return this.LocalSettingsMap[Settings.MachineName];
+				}
+				LocalSettings localSettings = new LocalSettings();
+				this.LocalSettingsMap[Settings.MachineName] = localSettings;
+				return localSettings;
+			}
+			set
+			{
+				this.LocalSettingsMap[Settings.MachineName] = value;
+			}
+		}
+		public Dictionary<string, LocalSettings> LocalSettingsMap
+		{
+			get;
+			set;
+		}
+		public static string MachineName
+		{
+			get
+			{
+				if (Settings._machineName != null)
+				{
+					return Settings._machineName;
+				}
+				// Tries the DNS host name, then Environment.MachineName, then "Unknown", so the
+				// map key is never null or blank.
+				if (string.IsNullOrWhiteSpace(Settings._machineName))
+				{
+					try
+					{
+						Settings._machineName = Dns.GetHostName();
+					}
+					catch
+					{
+					}
+				}
+				if (string.IsNullOrWhiteSpace(Settings._machineName))
+				{
+					try
+					{
+						Settings._machineName = Environment.MachineName;
+					}
+					catch
+					{
+					}
+				}
+				if (string.IsNullOrWhiteSpace(Settings._machineName))
+				{
+					Settings._machineName = "Unknown";
+				}
+				return Settings._machineName;
+			}
+		}
+		/// <summary>
+		/// Must run before every serializer is created: Color and Font are written as invariant
+		/// strings so files read back identically under any culture.
+		/// </summary>
+		public static void SetJsonSerializationRoutines()
+		{
+			JsConfig.IncludeTypeInfo = false;
+			JsConfig<Color>.SerializeFn = (c => new ColorConverter().ConvertToInvariantString(c));
+			JsConfig<Color>.DeSerializeFn = ((string s) => (Color)new ColorConverter().ConvertFromInvariantString(s));
+			JsConfig<Font>.SerializeFn = ((Font x) => TypeDescriptor.GetConverter(typeof(Font)).ConvertToInvariantString(x));
+			JsConfig<Font>.DeSerializeFn = ((string x) => (Font)TypeDescriptor.GetConverter(typeof(Font)).ConvertFromInvariantString(x));
+		}
+		private static volatile Settings _instance = null;
+		private static object _syncRoot = new object();
+		private static string _machineName = null;
+	}
+}

@@ -1,0 +1,12 @@
+namespace PortableKanban.Data
+{
+    /// <summary>
+    /// Values run from lowest to highest, so comparisons rely on this order.
+    /// </summary>
+    public enum TaskPriority
+    {
+        Low,
+        Medium,
+        High
+    }
+}
