@@ -104,7 +104,9 @@ namespace PortableKanban
 			/// </summary>
 			public LockInfo()
 			{
-				SID = System.Security.Principal.WindowsIdentity.GetCurrent().User.ToString();
+				System.Security.Principal.WindowsIdentity identity = System.Security.Principal.WindowsIdentity.GetCurrent();
+				// Mono has no SIDs (User throws); its token, the user's id, stands in for one.
+				try { SID = identity.User.ToString(); } catch (NotImplementedException) { SID = identity.Token.ToString(); }
 				MachineName = Settings.MachineName;
 				UserName = Environment.UserName;
 				AppPath = Application.ExecutablePath;

@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.Text;
 using System.ComponentModel;
@@ -220,6 +222,11 @@ namespace PortableKanban
 			JsConfig<Color>.DeSerializeFn = ((string s) => (Color)new ColorConverter().ConvertFromInvariantString(s));
 			JsConfig<Font>.SerializeFn = ((Font x) => TypeDescriptor.GetConverter(typeof(Font)).ConvertToInvariantString(x));
 			JsConfig<Font>.DeSerializeFn = ((string x) => (Font)TypeDescriptor.GetConverter(typeof(Font)).ConvertFromInvariantString(x));
+			// ServiceStack.Text also honours the ShouldSerialize methods that RoamingSettings has for
+			// its property grid, and would leave those settings out: every data member is written.
+			JsConfig<RoamingSettings>.RawSerializeFn = (r => JsonSerializer.SerializeToString(typeof(RoamingSettings).GetProperties()
+				.Where(p => p.CanWrite && !p.IsDefined(typeof(IgnoreDataMemberAttribute), true))
+				.ToDictionary(p => p.GetCustomAttribute<DataMemberAttribute>()?.Name ?? p.Name, p => p.GetValue(r))));
 		}
 		private static volatile Settings _instance = null;
 		private static object _syncRoot = new object();

@@ -972,6 +972,7 @@ namespace PortableKanban.Data
                 switch (view.Completed)
                 {
                     case CompletedOption.Any:
+                        completedDate = DateTime.MinValue;
                         break;
                     case CompletedOption.LessThanOneWeek:
                         completedDate = DateTime.Now.AddDays(-7);
@@ -1546,37 +1547,37 @@ namespace PortableKanban.Data
         [IgnoreDataMember]
         public bool CurrentUserCanRunPlugins
         {
-            get { return _currentUserRole >= UserRole.Developer; }
+            get { return _currentUserRole >= UserRole.PowerUser; }
         }
 
         [IgnoreDataMember]
         public bool CurrentUserCanCreateTasks
         {
-            get { return _currentUserRole >= UserRole.Manager; }
+            get { return _currentUserRole >= UserRole.User; }
         }
 
         [IgnoreDataMember]
         public bool CurrentUserCanEditTasks
         {
-            get { return _currentUserRole >= UserRole.Manager; }
+            get { return _currentUserRole >= UserRole.User; }
         }
 
         [IgnoreDataMember]
         public bool CurrentUserCanDeleteTasks
         {
-            get { return _currentUserRole >= UserRole.Developer; }
+            get { return _currentUserRole >= UserRole.PowerUser; }
         }
 
         [IgnoreDataMember]
         public bool CurrentUserCanEditComments
         {
-            get { return _currentUserRole >= UserRole.Manager; }
+            get { return _currentUserRole >= UserRole.User; }
         }
 
         [IgnoreDataMember]
         public bool CurrentUserCanEditTimeTracks
         {
-            get { return _currentUserRole >= UserRole.Developer; }
+            get { return _currentUserRole >= UserRole.PowerUser; }
         }
 
         [IgnoreDataMember]
@@ -1587,7 +1588,7 @@ namespace PortableKanban.Data
 
         public bool CurrentUserCanChangePriority(Task t)
         {
-            return _currentUserRole >= UserRole.Developer || (t.CreatedBy == CurrentUserId && _currentUserRole >= UserRole.Manager);
+            return _currentUserRole >= UserRole.PowerUser || (t.CreatedBy == CurrentUserId && _currentUserRole >= UserRole.User);
         }
 
         public bool CurrentUserCanChangeAssignee(Task t)
@@ -1595,7 +1596,7 @@ namespace PortableKanban.Data
             if (t == null)
                 return false;
 
-            return _currentUserRole >= UserRole.Developer || (t.CreatedBy == CurrentUserId && _currentUserRole >= UserRole.Manager);
+            return _currentUserRole >= UserRole.PowerUser || (t.CreatedBy == CurrentUserId && _currentUserRole >= UserRole.User);
         }
 
         public bool CurrentUserCanChangeDeadline(Task t)
@@ -1603,7 +1604,7 @@ namespace PortableKanban.Data
             if (t == null)
                 return false;
 
-            return _currentUserRole >= UserRole.Developer || (t.CreatedBy == CurrentUserId && _currentUserRole >= UserRole.Manager);
+            return _currentUserRole >= UserRole.PowerUser || (t.CreatedBy == CurrentUserId && _currentUserRole >= UserRole.User);
         }
 
         public bool CurrentUserCanChangeEstimate(Task t)
@@ -1611,7 +1612,7 @@ namespace PortableKanban.Data
             if (t == null)
                 return false;
 
-            return _currentUserRole >= UserRole.Developer || (t.CreatedBy == CurrentUserId && _currentUserRole >= UserRole.Manager);
+            return _currentUserRole >= UserRole.PowerUser || (t.CreatedBy == CurrentUserId && _currentUserRole >= UserRole.User);
         }
 
         public bool CurrentUserCanChangePoints(Task t)
@@ -1619,7 +1620,7 @@ namespace PortableKanban.Data
             if (t == null)
                 return false;
 
-            return _currentUserRole >= UserRole.Developer || (t.CreatedBy == CurrentUserId && _currentUserRole >= UserRole.Manager);
+            return _currentUserRole >= UserRole.PowerUser || (t.CreatedBy == CurrentUserId && _currentUserRole >= UserRole.User);
         }
 
         #endregion

@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 using System.Text;
 using System.Xml.Serialization;
-using PortableKanban.Tools;
 
 namespace PortableKanban.Data
 {

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Xml.Serialization;
-using PortableKanban.ViewModel;
 
 namespace PortableKanban.Data
 {

@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using PortableKanban.Data;
+using View = PortableKanban.Data.View;
+
+namespace PortableKanban
+{
+	/// <summary>
+	/// The main window: opens the data source, logs the user on and shows the board, one tab per
+	/// view, each column headed by its name and task count and listing its tasks.
+	/// </summary>
+	public sealed class Form1 : Form
+	{
+		private readonly MenuStrip _menu = new MenuStrip();
+		private readonly TabControl _viewTabs = new TabControl() { Dock = DockStyle.Fill };
+		private readonly TableLayoutPanel _board = new TableLayoutPanel() { Dock = DockStyle.Fill, RowCount = 1 };
+		private readonly Timer _syncTimer = new Timer();
+		private readonly List<ViewColumn> _snapshot = new List<ViewColumn>();
+		private bool _redrawing;
+
+		public Form1()
+		{
+			Text = Application.ProductName;
+			ClientSize = new Size(900, 600);
+			_board.RowStyles.Add(new RowStyle(SizeType.Percent, 100f));
+			_viewTabs.SelectedIndexChanged += ViewTabs_SelectedIndexChanged;
+			_syncTimer.Tick += (sender, e) => { Kanban.Instance.Sync(); RedrawBoard(); };
+			Controls.Add(_viewTabs);
+			Controls.Add(_menu);
+			MainMenuStrip = _menu;
+		}
+
+		/// <summary>
+		/// The task selected on the board; Guid.Empty when none is.
+		/// </summary>
+		public Guid CurrentTaskId { get; private set; }
+
+		private static RoamingSettings RoamingSettings
+		{
+			get { return Settings.Instance.RoamingSettings; }
+		}
+
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+
+			if (!OpenProvider() || !LogOn())
+			{
+				BeginInvoke(new Action(Close));
+				return;
+			}
+
+			ApplySettings();
+		}
+
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			_syncTimer.Stop();
+			Kanban.Instance.Sync();
+			Settings.Instance.Save();
+			// Disposing the provider releases the data file's lock.
+			Kanban.Instance.Dispose();
+			base.OnFormClosed(e);
+		}
+
+		/// <summary>
+		/// Opens the data source that the settings choose. False when the data is in use elsewhere.
+		/// </summary>
+		private bool OpenProvider()
+		{
+			LocalFileProvider provider = new LocalFileProvider(Paths.DataFile, this);
+
+			// A provider that failed to load has released its lock itself, and said so.
+			if (!provider.IsLocked && File.Exists(Paths.DataFile + ".lock"))
+			{
+				MessageBox.Show(this, "Data file is in use: \"" + Paths.DataFile + "\"", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				return false;
+			}
+
+			Kanban.Load(provider);
+			Kanban.Instance.OnUpdateView = (type, ids, operation) => RedrawBoard();
+			return true;
+		}
+
+		/// <summary>
+		/// Logs on with the stored name and password when the settings say so, else (or when they
+		/// fail) asks for them. False when the user gives up.
+		/// </summary>
+		private bool LogOn()
+		{
+			if (RoamingSettings.AutoLogon && Kanban.Instance.AuthenticateUser(RoamingSettings.LogonUserName, RoamingSettings.LogonPassword))
+			{
+				return true;
+			}
+
+			using (LogonBox box = new LogonBox(RoamingSettings.LogonUserName))
+			{
+				return box.ShowDialog(this) == DialogResult.OK;
+			}
+		}
+
+		/// <summary>
+		/// Applies the settings that the window shows: caption, colours, sync interval, board.
+		/// </summary>
+		private void ApplySettings()
+		{
+			Text = RoamingSettings.Caption;
+			_board.ForeColor = RoamingSettings.BoardForeColor;
+			_board.BackColor = RoamingSettings.BoardBackColor;
+			_syncTimer.Stop();
+
+			if (RoamingSettings.UpdateInterval > 0)
+			{
+				_syncTimer.Interval = (int)RoamingSettings.UpdateInterval * 60000;
+				_syncTimer.Start();
+			}
+
+			RedrawBoard();
+		}
+
+		/// <summary>
+		/// Rebuilds the view tabs and the board of the chosen view from the data.
+		/// </summary>
+		private void RedrawBoard()
+		{
+			Kanban kanban = Kanban.Instance;
+			List<View> views = kanban.Views;
+			kanban.UpdateSnapshot(RoamingSettings.ViewId, _snapshot);
+			RoamingSettings.ViewId = kanban.CurrentViewId;
+
+			_redrawing = true;
+			_board.Parent = null;
+			foreach (TabPage page in _viewTabs.TabPages.Cast<TabPage>().ToList())
+			{
+				page.Dispose();
+			}
+			_viewTabs.TabPages.Clear();
+
+			foreach (View view in views)
+			{
+				_viewTabs.TabPages.Add(new TabPage(view.Name) { Tag = view.Id, ForeColor = view.ForeColor, BackColor = view.BackColor });
+			}
+
+			// Without views the board shows every column.
+			if (views.Count == 0)
+			{
+				_viewTabs.TabPages.Add(new TabPage(RoamingSettings.Caption) { Tag = Guid.Empty });
+			}
+
+			_viewTabs.SelectedTab = _viewTabs.TabPages.Cast<TabPage>().FirstOrDefault(x => (Guid)x.Tag == kanban.CurrentViewId) ?? _viewTabs.TabPages[0];
+			_redrawing = false;
+			FillBoard();
+		}
+
+		private void ViewTabs_SelectedIndexChanged(object sender, EventArgs e)
+		{
+			if (_redrawing || _viewTabs.SelectedTab == null)
+			{
+				return;
+			}
+
+			RoamingSettings.ViewId = (Guid)_viewTabs.SelectedTab.Tag;
+			Kanban.Instance.UpdateSnapshot(RoamingSettings.ViewId, _snapshot);
+			FillBoard();
+		}
+
+		/// <summary>
+		/// Shows the snapshot's columns on the selected tab.
+		/// </summary>
+		private void FillBoard()
+		{
+			_board.SuspendLayout();
+			foreach (Control control in _board.Controls.Cast<Control>().ToList())
+			{
+				control.Dispose();
+			}
+			_board.ColumnStyles.Clear();
+			_board.ColumnCount = Math.Max(1, _snapshot.Count);
+			CurrentTaskId = Guid.Empty;
+
+			for (int i = 0; i < _snapshot.Count; i++)
+			{
+				_board.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f / _snapshot.Count));
+				_board.Controls.Add(CreateColumn(_snapshot[i]), i, 0);
+			}
+
+			_viewTabs.SelectedTab.Controls.Add(_board);
+			_board.ResumeLayout();
+		}
+
+		private Control CreateColumn(ViewColumn viewColumn)
+		{
+			Column column = viewColumn.Column;
+			Label header = new Label() { Dock = DockStyle.Top, Height = 24, TextAlign = ContentAlignment.MiddleCenter };
+			header.Text = column.Name + " (" + viewColumn.Tasks.Count + (column.Limit > 0 ? "/" + column.Limit : string.Empty) + ")";
+
+			ListBox tasks = new ListBox() { Dock = DockStyle.Fill, IntegralHeight = false, DisplayMember = "Text" };
+			tasks.ForeColor = _board.ForeColor;
+			tasks.BackColor = _board.BackColor;
+			tasks.Items.AddRange(viewColumn.Tasks.ToArray());
+			tasks.SelectedIndexChanged += (sender, e) =>
+			{
+				Task task = tasks.SelectedItem as Task;
+				CurrentTaskId = task != null ? task.Id : Guid.Empty;
+			};
+
+			Panel panel = new Panel() { Dock = DockStyle.Fill };
+			panel.Controls.Add(tasks);
+			panel.Controls.Add(header);
+			return panel;
+		}
+	}
+}
