@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -21,6 +22,7 @@ namespace PortableKanban
 		private readonly Timer _syncTimer = new Timer();
 		private readonly List<ViewColumn> _snapshot = new List<ViewColumn>();
 		private bool _redrawing;
+		private bool _restart;
 
 		public Form1()
 		{
@@ -29,6 +31,7 @@ namespace PortableKanban
 			_board.RowStyles.Add(new RowStyle(SizeType.Percent, 100f));
 			_viewTabs.SelectedIndexChanged += ViewTabs_SelectedIndexChanged;
 			_syncTimer.Tick += (sender, e) => { Kanban.Instance.Sync(); RedrawBoard(); };
+			_menu.Items.Add("Setup...", null, SetupMenuItem_Click);
 			Controls.Add(_viewTabs);
 			Controls.Add(_menu);
 			MainMenuStrip = _menu;
@@ -65,6 +68,13 @@ namespace PortableKanban
 			// Disposing the provider releases the data file's lock.
 			Kanban.Instance.Dispose();
 			base.OnFormClosed(e);
+
+			// The new copy starts once this one has let go of its data and its instance lock.
+			if (_restart)
+			{
+				SingleInstance.Release();
+				Process.Start(Application.ExecutablePath);
+			}
 		}
 
 		/// <summary>
@@ -101,6 +111,97 @@ namespace PortableKanban
 			{
 				return box.ShowDialog(this) == DialogResult.OK;
 			}
+		}
+
+		private void SetupMenuItem_Click(object sender, EventArgs e)
+		{
+			using (SetupBox box = new SetupBox())
+			{
+				if (box.ShowDialog(this) == DialogResult.OK)
+				{
+					ApplySetup(box);
+				}
+
+				// A consistency check has repaired and saved the data, a restore has replaced it.
+				if (box.Restart)
+				{
+					_restart = true;
+					Close();
+				}
+				else if (box.Reload)
+				{
+					RedrawBoard();
+				}
+			}
+		}
+
+		/// <summary>
+		/// Stores what the setup dialog changed: its lists (what was removed from them is deleted
+		/// through Kanban, so its cascades run), imported tasks, cleared columns and the settings.
+		/// </summary>
+		private void ApplySetup(SetupBox box)
+		{
+			Kanban kanban = Kanban.Instance;
+
+			if (kanban.CurrentUserCanChangeSettings)
+			{
+				// What was removed is deleted after the lists are stored, so that its cascades also
+				// reach the dialog's copies (a view that still names a deleted column).
+				List<Guid> tasks = box.Tasks != null ? Removed(kanban.Tasks, box.Tasks) : new List<Guid>();
+				List<Guid> columns = Removed(kanban.Columns, box.Columns);
+				List<Guid> topics = Removed(kanban.Topics, box.Topics);
+				List<Guid> persons = Removed(kanban.Persons, box.Persons);
+				List<Guid> tags = Removed(kanban.Tags, box.Tags);
+				List<Guid> views = Removed(kanban.Views, box.Views);
+				List<Guid> users = Removed(kanban.Users, box.Users);
+
+				if (box.Tasks != null)
+				{
+					kanban.StoreTasks(box.Tasks);
+				}
+				kanban.StoreColumns(box.Columns);
+				kanban.StoreTopics(box.Topics);
+				kanban.StorePersons(box.Persons);
+				kanban.StoreTags(box.Tags);
+				kanban.StoreViews(box.Views);
+				kanban.StoreUsers(box.Users);
+				kanban.DeleteTasks(tasks);
+				kanban.DeleteColumns(columns);
+				kanban.DeleteTopics(topics);
+				kanban.DeletePersons(persons);
+				kanban.DeleteTags(tags);
+				kanban.DeleteViews(views);
+				kanban.DeleteUsers(users);
+				kanban.DeleteTasks(kanban.Tasks.Where(x => box.ClearContent.Contains(x.ColumnId)).Select(x => x.Id).ToList());
+			}
+
+			bool dataSourceChanged = box.RoamingSettings.DataSource != RoamingSettings.DataSource;
+			Settings.Instance.RoamingSettings = box.RoamingSettings;
+			Settings.Instance.Save();
+			RegistryOptions.RunAtStartup = box.RoamingSettings.RunAtStartup;
+
+			if (RoamingSettings.FlushChanges)
+			{
+				kanban.Sync();
+			}
+
+			if (dataSourceChanged)
+			{
+				kanban.Sync();
+				kanban.Dispose();
+				if (!OpenProvider() || !LogOn())
+				{
+					Close();
+					return;
+				}
+			}
+
+			ApplySettings();
+		}
+
+		private static List<Guid> Removed<T>(List<T> before, List<T> after) where T : IKanbanObject<T>
+		{
+			return before.Select(x => x.Id).Except(after.Select(x => x.Id)).ToList();
 		}
 
 		/// <summary>

@@ -147,8 +147,8 @@ namespace PortableKanban
             // The property grid edits a deep clone, so the live roaming settings stay unchanged
             // until the caller reads RoamingSettings and applies it.
             RoamingSettings = _roamingSettings.DeepClone();
-            // The clone always starts with RunAtStartup set to Run, whatever the stored value is.
-            RoamingSettings.RunAtStartup = RunAtStartup.Run;
+            // RunAtStartup is not stored with the settings; the clone starts from the registry.
+            RoamingSettings.RunAtStartup = RegistryOptions.RunAtStartup;
             settingsPropertyGrid.SelectedObject = RoamingSettings;
             BindData();
 
@@ -944,6 +944,7 @@ namespace PortableKanban
                 csv.Configuration.Delimiter = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator;
                 csv.Configuration.HasHeaderRecord = true;
                 csv.WriteHeader<SimpleTask>();
+                csv.NextRecord();
 
                 // Rows follow board column order, and within each column the column's own task
                 // order. Tasks whose ColumnId matches no column are not written.
@@ -953,6 +954,7 @@ namespace PortableKanban
                     {
                         SimpleTask st = new SimpleTask(task);
                         csv.WriteRecord(st);
+                        csv.NextRecord();
                     }
                 }
                 
@@ -1425,9 +1427,9 @@ namespace PortableKanban
                     task.PersonId = person.Id;
                 }
 
-                // Missing priority defaults to Normal. Missing creation time defaults to now,
+                // Missing priority defaults to Medium. Missing creation time defaults to now,
                 // rounded to the minute.
-                task.Priority = st.Priority == null ? TaskPriority.Normal : st.Priority.Value;
+                task.Priority = st.Priority == null ? TaskPriority.Medium : st.Priority.Value;
                 task.Created = st.Created == null ? DateTime.Now.RoundMinutes() : st.Created.Value;
 
                 if (st.Deadline.HasValue)
@@ -1700,10 +1702,10 @@ namespace PortableKanban
                         tagNames.Append(tag.Name);
 
                         // A separator is added after every tag except the last, for example
-                        // "ui,bug" with a ',' list separator.
+                        // "ui;bug": ';' is what the import splits on.
                         if (i < task.Tags.Count - 1)
                         {
-                            tagNames.Append(System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator);
+                            tagNames.Append(';');
                         }
                     }
                 }

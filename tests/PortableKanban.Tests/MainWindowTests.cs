@@ -15,20 +15,9 @@ namespace PortableKanban.Tests
 			Dispose();
 		}
 
-		/// <summary>
-		/// The program's files sit beside the test host, as they sit beside the program.
-		/// </summary>
 		public void Dispose()
 		{
-			foreach (string file in new[] { Paths.DataFile, Paths.DataFile + ".bak", Paths.DataFile + ".lock", Paths.ConfigFile })
-			{
-				File.Delete(file);
-			}
-		}
-
-		internal static IEnumerable<Control> AllControls(Control parent)
-		{
-			return parent.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(AllControls(x)));
+			TestBoard.ClearProgramFiles();
 		}
 
 		internal static Form1 ShowMainWindow()
@@ -47,22 +36,20 @@ namespace PortableKanban.Tests
 		[Fact]
 		public void ShowsTheBoardOfItsDataFileAndReleasesItOnClose()
 		{
-			using (LocalFileProvider provider = new LocalFileProvider(Paths.DataFile, null))
+			TestBoard.WriteProgramBoard(kanban =>
 			{
-				Kanban kanban = Kanban.Load(provider);
 				Column todo = new Column() { Name = "To do", SortOrder = 1 };
 				Column done = new Column() { Name = "Done", SortOrder = 2, Limit = 5 };
 				kanban.StoreColumns(new List<Column>() { todo, done });
 				kanban.StoreTasks(new List<Task>() { new Task() { ColumnId = todo.Id, Text = "write" }, new Task() { ColumnId = todo.Id, Text = "test" }, new Task() { ColumnId = done.Id, Text = "plan" } });
-				kanban.Sync();
-			}
+			});
 			Settings.Instance.RoamingSettings.Caption = "Test board";
 
 			using (Form1 form = ShowMainWindow())
 			{
 				Assert.Equal("Test board", form.Text);
 				Assert.True(File.Exists(Paths.DataFile + ".lock"));
-				List<Control> controls = AllControls(form).ToList();
+				List<Control> controls = Dialogs.AllControls(form).ToList();
 				Assert.Equal(new[] { "To do (2)", "Done (1/5)" }, controls.OfType<Label>().Select(x => x.Text));
 				List<ListBox> columns = controls.OfType<ListBox>().ToList();
 				Assert.Equal(new[] { "test", "write" }, columns[0].Items.Cast<Task>().Select(x => x.Text).OrderBy(x => x));
