@@ -21,6 +21,7 @@ namespace PortableKanban
 		private readonly TableLayoutPanel _board = new TableLayoutPanel() { Dock = DockStyle.Fill, RowCount = 1 };
 		private readonly Timer _syncTimer = new Timer();
 		private readonly List<ViewColumn> _snapshot = new List<ViewColumn>();
+		private readonly SelfUpdate _selfUpdate = new SelfUpdate();
 		private bool _redrawing;
 		private bool _restart;
 
@@ -58,11 +59,17 @@ namespace PortableKanban
 			}
 
 			ApplySettings();
+
+			if (RoamingSettings.CheckForUpdateOnStartup)
+			{
+				_selfUpdate.CheckUpdate(true);
+			}
 		}
 
 		protected override void OnFormClosed(FormClosedEventArgs e)
 		{
 			_syncTimer.Stop();
+			_selfUpdate.Dispose();
 			Kanban.Instance.Sync();
 			Settings.Instance.Save();
 			// Disposing the provider releases the data file's lock.
