@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using PortableKanban.Data;
 using View = PortableKanban.Data.View;
@@ -22,6 +23,8 @@ namespace PortableKanban
 		private readonly Timer _syncTimer = new Timer();
 		private readonly List<ViewColumn> _snapshot = new List<ViewColumn>();
 		private readonly SelfUpdate _selfUpdate = new SelfUpdate();
+		private readonly ToolStripMenuItem _pluginsMenu = new ToolStripMenuItem("Plugins");
+		private readonly List<IKanbanPlugin> _plugins = new List<IKanbanPlugin>();
 		private bool _redrawing;
 		private bool _restart;
 
@@ -33,6 +36,7 @@ namespace PortableKanban
 			_viewTabs.SelectedIndexChanged += ViewTabs_SelectedIndexChanged;
 			_syncTimer.Tick += (sender, e) => { Kanban.Instance.Sync(); RedrawBoard(); };
 			_menu.Items.Add("Setup...", null, SetupMenuItem_Click);
+			_menu.Items.Add(_pluginsMenu);
 			Controls.Add(_viewTabs);
 			Controls.Add(_menu);
 			MainMenuStrip = _menu;
@@ -58,7 +62,13 @@ namespace PortableKanban
 				return;
 			}
 
+			LoadPlugins();
 			ApplySettings();
+
+			foreach (IKanbanPlugin plugin in _plugins.Where(x => x.RunOnStartup && Kanban.Instance.CurrentUserCanRunPlugins))
+			{
+				RunPlugin(plugin);
+			}
 
 			if (RoamingSettings.CheckForUpdateOnStartup)
 			{
@@ -71,6 +81,7 @@ namespace PortableKanban
 			_syncTimer.Stop();
 			_selfUpdate.Dispose();
 			Kanban.Instance.Sync();
+			_plugins.ForEach(RoamingSettings.SavePluginSettings);
 			Settings.Instance.Save();
 			// Disposing the provider releases the data file's lock.
 			Kanban.Instance.Dispose();
@@ -184,6 +195,8 @@ namespace PortableKanban
 
 			bool dataSourceChanged = box.RoamingSettings.DataSource != RoamingSettings.DataSource;
 			Settings.Instance.RoamingSettings = box.RoamingSettings;
+			// Plugins' settings edited under Options reach the plugins.
+			_plugins.ForEach(RoamingSettings.LoadPluginSettings);
 			Settings.Instance.Save();
 			RegistryOptions.RunAtStartup = box.RoamingSettings.RunAtStartup;
 
@@ -204,6 +217,58 @@ namespace PortableKanban
 			}
 
 			ApplySettings();
+		}
+
+		/// <summary>
+		/// Loads every public, non-abstract IKanbanPlugin type of the assemblies in the Plugins
+		/// folder into the Plugins menu, with its stored settings; only a user who may run plugins
+		/// can choose them. A plugin that fails to load is reported and skipped.
+		/// </summary>
+		private void LoadPlugins()
+		{
+			if (!Directory.Exists(Paths.Plugins))
+			{
+				return;
+			}
+
+			foreach (string file in Directory.GetFiles(Paths.Plugins, "*.dll"))
+			{
+				try
+				{
+					foreach (Type type in Assembly.LoadFrom(file).GetExportedTypes().Where(x => x.IsClass && !x.IsAbstract && typeof(IKanbanPlugin).IsAssignableFrom(x)))
+					{
+						IKanbanPlugin plugin = (IKanbanPlugin)Activator.CreateInstance(type);
+						RoamingSettings.LoadPluginSettings(plugin);
+						plugin.OnUpdateView = PluginUpdatedView;
+						_plugins.Add(plugin);
+						ToolStripItem item = _pluginsMenu.DropDownItems.Add(plugin.DisplayName, null, (sender, e) => RunPlugin(plugin));
+						item.ToolTipText = plugin.Description;
+						item.Enabled = Kanban.Instance.CurrentUserCanRunPlugins;
+					}
+				}
+				catch (Exception e)
+				{
+					MessageBox.Show(this, "Failed to load plugin: \"" + file + "\"\n\n" + e.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+				}
+			}
+		}
+
+		private void RunPlugin(IKanbanPlugin plugin)
+		{
+			plugin.Run(CurrentTaskId, Kanban.Instance, this);
+		}
+
+		/// <summary>
+		/// A plugin has changed the data.
+		/// </summary>
+		private void PluginUpdatedView()
+		{
+			if (RoamingSettings.FlushChanges)
+			{
+				Kanban.Instance.Sync();
+			}
+
+			RedrawBoard();
 		}
 
 		private static List<Guid> Removed<T>(List<T> before, List<T> after) where T : IKanbanObject<T>

@@ -40,7 +40,7 @@ namespace PortableKanban.Tests
 			{
 				File.Delete(file);
 			}
-			foreach (string folder in new[] { Paths.Checkings, Paths.Backups })
+			foreach (string folder in new[] { Paths.Checkings, Paths.Backups, Paths.Plugins })
 			{
 				if (Directory.Exists(folder))
 				{

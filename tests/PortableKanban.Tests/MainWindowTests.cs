@@ -20,11 +20,11 @@ namespace PortableKanban.Tests
 			TestBoard.ClearProgramFiles();
 		}
 
-		internal static Form1 ShowMainWindow()
+		internal static Form1 ShowMainWindow(string userName = null)
 		{
 			RoamingSettings settings = Settings.Instance.RoamingSettings;
 			settings.AutoLogon = true;
-			settings.LogonUserName = User.AdminName;
+			settings.LogonUserName = userName ?? User.AdminName;
 			settings.LogonPassword = string.Empty;
 			settings.CheckForUpdateOnStartup = false;
 			Form1 form = new Form1();
