@@ -100,13 +100,29 @@ namespace PortableKanban
 		/// </summary>
 		private bool OpenProvider()
 		{
-			LocalFileProvider provider = new LocalFileProvider(Paths.DataFile, this);
+			KanbanProvider provider;
 
-			// A provider that failed to load has released its lock itself, and said so.
-			if (!provider.IsLocked && File.Exists(Paths.DataFile + ".lock"))
+			if (RoamingSettings.DataSource == RoamingSettings.DataSourceOption.RedisServer)
 			{
-				MessageBox.Show(this, "Data file is in use: \"" + Paths.DataFile + "\"", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				return false;
+				// A server that cannot be reached has been reported by the provider.
+				provider = new RedisProvider(null, this);
+				if (!provider.Status)
+				{
+					provider.Dispose();
+					return false;
+				}
+			}
+			else
+			{
+				LocalFileProvider local = new LocalFileProvider(Paths.DataFile, this);
+				provider = local;
+
+				// A provider that failed to load has released its lock itself, and said so.
+				if (!local.IsLocked && File.Exists(Paths.DataFile + ".lock"))
+				{
+					MessageBox.Show(this, "Data file is in use: \"" + Paths.DataFile + "\"", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
+					return false;
+				}
 			}
 
 			Kanban.Load(provider);

@@ -2,10 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using ServiceStack;
 using ServiceStack.Redis;
 using ServiceStack.Text;
 using PortableKanban.Data;
 using System.Threading;
+using View = PortableKanban.Data.View;
 
 namespace PortableKanban
 {
@@ -96,6 +98,8 @@ namespace PortableKanban
 		public RedisProvider(string dataPath, IWin32Window owner)
 			: base(dataPath, owner)
 		{
+			// Colours and fonts are stored as the local data file stores them.
+			Settings.SetJsonSerializationRoutines();
 			Sync();
 		}
 
@@ -159,7 +163,7 @@ namespace PortableKanban
 				}
 
 				// Published in every branch, even when nothing was written.
-				PublishMessage<T>(UpdateMessage.UpdateOperation.Update, new List<Guid>() { entity.Id });
+				PublishMessage<T>(UpdateMessage.UpdateOperation.Store, new List<Guid>() { entity.Id });
 
 				_status = true;
 			}
@@ -240,7 +244,7 @@ namespace PortableKanban
 				}
 
 				// An error mid-loop skips publishing, so items already written are not announced.
-				PublishMessage<T>(UpdateMessage.UpdateOperation.Update, ids);
+				PublishMessage<T>(UpdateMessage.UpdateOperation.Store, ids);
 			}
 			catch (Exception ex)
 			{
@@ -493,7 +497,7 @@ namespace PortableKanban
 			{
 				switch (um.Operation)
 				{
-					case UpdateMessage.UpdateOperation.Update:
+					case UpdateMessage.UpdateOperation.Store:
 						// Entities deleted again before the read return null and are skipped.
 						Connect();
 
