@@ -175,6 +175,37 @@ namespace PortableKanban.Tests
 		}
 
 		[Fact]
+		public void SoundIsPlayedTheGivenNumberOfTimesOnItsOwnThread()
+		{
+			// A tenth of a second of silence: 8 kHz, 16-bit mono PCM.
+			MemoryStream wave = new MemoryStream();
+			using (BinaryWriter writer = new BinaryWriter(wave))
+			{
+				writer.Write(Encoding.ASCII.GetBytes("RIFF"));
+				writer.Write(36 + 1600);
+				writer.Write(Encoding.ASCII.GetBytes("WAVEfmt "));
+				writer.Write(16);
+				writer.Write((short)1);
+				writer.Write((short)1);
+				writer.Write(8000);
+				writer.Write(16000);
+				writer.Write((short)2);
+				writer.Write((short)16);
+				writer.Write(Encoding.ASCII.GetBytes("data"));
+				writer.Write(1600);
+				writer.Write(new byte[1600]);
+			}
+			string file = Path.Combine(TestBoard.NewFolder(), "alert.wav");
+			File.WriteAllBytes(file, wave.ToArray());
+
+			MySoundPlayer player = new MySoundPlayer(file);
+			player.PlayLooping(3);
+			Thread thread = TestBoard.Get<Thread>(player, "_threadSound");
+			Assert.True(thread.Join(10000));
+			Assert.False(player.IsPlaying);
+		}
+
+		[Fact]
 		public void EnumsConvertThroughTheirDescriptions()
 		{
 			MyEnumConverter converter = new MyEnumConverter(typeof(UserRole));
