@@ -78,8 +78,21 @@ namespace PortableKanban.Tests
 			return Kanban.Load(new RedisProvider(null, null));
 		}
 
+		/// <summary>
+		/// The providers report a failing server in message boxes: any one fails the test.
+		/// </summary>
+		private static void WithoutMessages(Action action)
+		{
+			Assert.Empty(Dialogs.Answer(action));
+		}
+
 		[Fact]
 		public void WhatOneClientStoresOrDeletesTheOtherSeesAfterSync()
+		{
+			WithoutMessages(StoreAndDelete);
+		}
+
+		private static void StoreAndDelete()
 		{
 			Kanban first = Open();
 			Kanban second = Open();
@@ -101,29 +114,38 @@ namespace PortableKanban.Tests
 		[Fact]
 		public void StoringACopyThatAnotherClientChangedAsksBeforeOverwriting()
 		{
-			Kanban first = Open();
-			Kanban second = Open();
-			first.StoreColumn(new Column() { Name = "first" });
-			second.Sync();
-			Column theirs = second.Columns.Single();
-			theirs.Name = "second";
-			second.StoreColumn(theirs);
+			List<string> messages = Dialogs.Answer(() =>
+			{
+				Kanban first = Open();
+				Kanban second = Open();
+				first.StoreColumn(new Column() { Name = "first" });
+				second.Sync();
+				Column theirs = second.Columns.Single();
+				theirs.Name = "second";
+				second.StoreColumn(theirs);
 
-			Column mine = first.Columns.Single();
-			mine.Name = "mine";
-			List<string> messages = Dialogs.Answer(() => first.StoreColumn(mine), null, new[] { "No" });
+				Column mine = first.Columns.Single();
+				mine.Name = "mine";
+				first.StoreColumn(mine);
+				Assert.Equal("second", first.Columns.Single().Name);
+
+				mine = first.Columns.Single();
+				mine.Name = "mine";
+				first.StoreColumn(mine);
+				second.Sync();
+				Assert.Equal("mine", second.Columns.Single().Name);
+			}, null, new[] { "No" });
+
 			Assert.Contains("changed by another user", messages.Single());
-			Assert.Equal("second", first.Columns.Single().Name);
-
-			mine = first.Columns.Single();
-			mine.Name = "mine";
-			first.StoreColumn(mine);
-			second.Sync();
-			Assert.Equal("mine", second.Columns.Single().Name);
 		}
 
 		[Fact]
 		public void TheMainWindowShowsAnotherClientsChangeAtOnce()
+		{
+			WithoutMessages(ShowAnotherClientsChange);
+		}
+
+		private static void ShowAnotherClientsChange()
 		{
 			Settings.Instance.RoamingSettings.AutoUpdate = true;
 			Kanban other = Open();
