@@ -216,14 +216,14 @@ namespace PortableKanban
 			Settings.Instance.Save();
 			RegistryOptions.RunAtStartup = box.RoamingSettings.RunAtStartup;
 
-			if (RoamingSettings.FlushChanges)
+			// The old data source is saved before it is closed, even without FlushChanges.
+			if (RoamingSettings.FlushChanges || dataSourceChanged)
 			{
 				kanban.Sync();
 			}
 
 			if (dataSourceChanged)
 			{
-				kanban.Sync();
 				kanban.Dispose();
 				if (!OpenProvider() || !LogOn())
 				{
