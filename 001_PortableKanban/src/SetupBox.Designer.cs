@@ -264,6 +264,7 @@ namespace PortableKanban
             // 
             // gridColumns
             // 
+            this.gridColumns.AllowUserToAddRows = false;
             this.gridColumns.AllowUserToResizeRows = false;
             this.gridColumns.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.Fill;
             dataGridViewCellStyle1.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
@@ -477,6 +478,7 @@ namespace PortableKanban
             // 
             // gridTopics
             // 
+            this.gridTopics.AllowUserToAddRows = false;
             this.gridTopics.AllowUserToResizeRows = false;
             this.gridTopics.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.Fill;
             dataGridViewCellStyle2.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
@@ -611,6 +613,7 @@ namespace PortableKanban
             // 
             // gridPersons
             // 
+            this.gridPersons.AllowUserToAddRows = false;
             this.gridPersons.AllowUserToResizeRows = false;
             this.gridPersons.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.Fill;
             dataGridViewCellStyle3.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
@@ -734,6 +737,7 @@ namespace PortableKanban
             // 
             // gridTags
             // 
+            this.gridTags.AllowUserToAddRows = false;
             this.gridTags.AllowUserToResizeRows = false;
             this.gridTags.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.Fill;
             dataGridViewCellStyle4.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
@@ -788,6 +792,7 @@ namespace PortableKanban
             // 
             // gridViews
             // 
+            this.gridViews.AllowUserToAddRows = false;
             this.gridViews.AllowUserToResizeRows = false;
             this.gridViews.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.Fill;
             dataGridViewCellStyle5.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
@@ -1013,6 +1018,7 @@ namespace PortableKanban
             // 
             // gridUsers
             // 
+            this.gridUsers.AllowUserToAddRows = false;
             this.gridUsers.AllowUserToResizeRows = false;
             this.gridUsers.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.Fill;
             dataGridViewCellStyle6.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;

@@ -749,6 +749,19 @@ namespace PortableKanban
             buttonDeletePerson.Enabled = enabled;
         }
 
+        /// <summary>
+        /// Removes the row's item from the list the grid shows, so the rows stay one to one with
+        /// the list. The pending edit is cancelled and the current cell cleared first: Mono's grid
+        /// would otherwise keep the removed row's index as its current cell.
+        /// </summary>
+        private static void DeleteRow<T>(DataGridView grid, BindingList<T> list, int rowIndex)
+        {
+            grid.CancelEdit();
+            grid.CurrentCell = null;
+            list.RemoveAt(rowIndex);
+            grid.Focus();
+        }
+
         private void buttonDeleteColumn_Click(object sender, EventArgs e)
         {
             int currentRowIndex = gridColumns.CurrentCellAddress.X;
@@ -758,7 +771,7 @@ namespace PortableKanban
             // The new-row placeholder has no backing item and is never removed.
             if (gridColumns.Rows[selectedRowIndex].IsNewRow) { return; }
 
-            gridColumns.Rows.RemoveAt(selectedRowIndex);
+            DeleteRow(gridColumns, _columns, selectedRowIndex);
         }
 
         private void buttonDeleteTopic_Click(object sender, EventArgs e)
@@ -769,7 +782,7 @@ namespace PortableKanban
             if (selectedRowIndex < 0) { return; }
             if (gridTopics.Rows[selectedRowIndex].IsNewRow) { return; }
 
-            gridTopics.Rows.RemoveAt(selectedRowIndex);
+            DeleteRow(gridTopics, _topics, selectedRowIndex);
         }
 
         private void buttonDeletePerson_Click(object sender, EventArgs e)
@@ -780,7 +793,7 @@ namespace PortableKanban
             if (selectedRowIndex < 0) { return; }
             if (gridPersons.Rows[selectedRowIndex].IsNewRow) { return; }
 
-            gridPersons.Rows.RemoveAt(selectedRowIndex);
+            DeleteRow(gridPersons, _persons, selectedRowIndex);
         }
 
         private void buttonDeleteView_Click(object sender, EventArgs e)
@@ -791,7 +804,7 @@ namespace PortableKanban
             if (selectedRowIndex < 0) { return; }
             if (gridViews.Rows[selectedRowIndex].IsNewRow) { return; }
 
-            gridViews.Rows.RemoveAt(selectedRowIndex);
+            DeleteRow(gridViews, _views, selectedRowIndex);
         }
 
         private void buttonEditView_Click(object sender, EventArgs e)
@@ -910,7 +923,7 @@ namespace PortableKanban
             if (selectedRowIndex < 0) { return; }
             if (gridTags.Rows[selectedRowIndex].IsNewRow) { return; }
 
-            gridTags.Rows.RemoveAt(selectedRowIndex);
+            DeleteRow(gridTags, _tags, selectedRowIndex);
         }
 
         private void gridTags_CellContentClick(object sender, DataGridViewCellEventArgs e)
@@ -1104,7 +1117,7 @@ namespace PortableKanban
             // The admin user can never be deleted, even through this handler.
             if ((Guid)gridUsers.Rows[selectedRowIndex].Cells["Id"].Value == User.AdminId) { return; }
 
-            gridUsers.Rows.RemoveAt(selectedRowIndex);
+            DeleteRow(gridUsers, _users, selectedRowIndex);
         }
 
         private void gridUsers_CellContentClick(object sender, DataGridViewCellEventArgs e)

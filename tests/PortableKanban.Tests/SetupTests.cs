@@ -93,6 +93,44 @@ namespace PortableKanban.Tests
 			Assert.Equal(2, kanban.Views.Single().Columns.Count);
 		}
 
+		/// <summary>
+		/// Adds two rows with the navigator's Add button, names them through the grid's cells,
+		/// selects the first of them and presses the navigator's Delete button.
+		/// </summary>
+		private static void AddTwoDeleteOne(SetupBox box, string list, string item, string first, string second)
+		{
+			TestBoard.Get<TabControl>(box, "tabControl1").SelectedTab = TestBoard.Get<TabPage>(box, "tabPage" + list);
+			DataGridView grid = TestBoard.Get<DataGridView>(box, "grid" + list);
+			int row = grid.Rows.Count;
+			TestBoard.Get<ToolStripButton>(box, "buttonAdd" + item).PerformClick();
+			TestBoard.Get<ToolStripButton>(box, "buttonAdd" + item).PerformClick();
+			grid.Rows[row].Cells["Name"].Value = first;
+			grid.Rows[row + 1].Cells["Name"].Value = second;
+			grid.CurrentCell = grid.Rows[row].Cells["Name"];
+			TestBoard.Get<ToolStripButton>(box, "buttonDelete" + item).PerformClick();
+		}
+
+		[Fact]
+		public void RowsAddedAndDeletedWithTheNavigatorsReachTheBoardAndTheDataFile()
+		{
+			using (Form1 form = MainWindowTests.ShowMainWindow())
+			{
+				RunSetup(form, box =>
+				{
+					AddTwoDeleteOne(box, "Columns", "Column", "To do", "Doing");
+					AddTwoDeleteOne(box, "Users", "User", "ann", "bob");
+					box.AcceptButton.PerformClick();
+				});
+
+				Assert.Equal(new[] { "Doing" }, Kanban.Instance.Columns.Select(x => x.Name));
+				form.Close();
+			}
+
+			Kanban kanban = TestBoard.ReadProgramBoard();
+			Assert.Equal(new[] { "Doing" }, kanban.Columns.Select(x => x.Name));
+			Assert.Equal(new[] { User.AdminName, "bob" }, kanban.Users.Select(x => x.Name));
+		}
+
 		[Fact]
 		public void ExportedTasksImportMergedWithTheBoardOrInsteadOfIt()
 		{
