@@ -133,19 +133,20 @@ namespace PortableKanban {
                 return true;
             }
 
-            FolderBrowserDialog dlg = new FolderBrowserDialog();
-            dlg.Description = _folderDescription;
-            dlg.RootFolder = Environment.SpecialFolder.Desktop;
-            dlg.ShowNewFolderButton = true;
-            dlg.SelectedPath = string.IsNullOrWhiteSpace(Settings.Instance.RoamingSettings.DropFilesFolder) ? Environment.GetFolderPath(Environment.SpecialFolder.Personal) : Settings.Instance.RoamingSettings.DropFilesFolder;
+            using (FolderBrowserDialog dlg = new FolderBrowserDialog()) {
+                dlg.Description = _folderDescription;
+                dlg.RootFolder = Environment.SpecialFolder.Desktop;
+                dlg.ShowNewFolderButton = true;
+                dlg.SelectedPath = string.IsNullOrWhiteSpace(Settings.Instance.RoamingSettings.DropFilesFolder) ? Environment.GetFolderPath(Environment.SpecialFolder.Personal) : Settings.Instance.RoamingSettings.DropFilesFolder;
 
-            if (dlg.ShowDialog(owner) != DialogResult.OK) {
-                // Cleared on cancel so that a folder from an earlier drop is not reused.
-                _selectedPath = null;
-                return false;
+                if (dlg.ShowDialog(owner) != DialogResult.OK) {
+                    // Cleared on cancel so that a folder from an earlier drop is not reused.
+                    _selectedPath = null;
+                    return false;
+                }
+                _selectedPath = dlg.SelectedPath;
+                return true;
             }
-            _selectedPath = dlg.SelectedPath;
-            return true;
         }
 
         /// <summary>

@@ -167,6 +167,10 @@ namespace PortableKanban
                     List<string> files = new List<string>(SelectedItems.Count);
                     foreach (ListViewItem listViewItem in SelectedItems)
                     {
+                        // The row that leads to the parent folder is not deleted with the others.
+                        if (listViewItem.ImageKey == _levelUp)
+                            continue;
+
                         FileListViewItem item = (FileListViewItem)listViewItem.Tag;
                         if (item.IsDirectory)
                         {
@@ -304,6 +308,8 @@ namespace PortableKanban
 
                 RefreshFiles();
             }
+
+            hyperlinkBox.Dispose();
         }
 
         /// <summary>
@@ -344,7 +350,6 @@ namespace PortableKanban
         // Implementation
         private void Browse(string path, bool isRoot)
         {
-            _fileItems.Clear();
             Items.Clear();
 
             // Cancellation is only requested here; the loop further down waits until the worker
@@ -363,16 +368,14 @@ namespace PortableKanban
                 return;
             }
 
-            // Once large or tile view is seen, small icons are no longer used for the life of the
-            // control, because nothing sets the flag back.
-            if (View == View.LargeIcon || View == View.Tile)
-                _useSmallIcons = false;
+            // Large and tile views use large icons, the other views small ones.
+            _useSmallIcons = !(View == View.LargeIcon || View == View.Tile);
 
             // add ".." directory
-            Icon smallIcon = Icon.FromHandle(Resources.UpSmall.GetHicon());
-            Icon largeIcon = Icon.FromHandle(Resources.UpLarge.GetHicon());
-            _smallIcons.Images.Add(_levelUp, smallIcon);
-            _largeIcons.Images.Add(_levelUp, largeIcon);
+            if (!_smallIcons.Images.ContainsKey(_levelUp))
+                _smallIcons.Images.Add(_levelUp, Resources.UpSmall);
+            if (!_largeIcons.Images.ContainsKey(_levelUp))
+                _largeIcons.Images.Add(_levelUp, Resources.UpLarge);
 
             // Messages keep being pumped so the worker's pending Invoke calls can finish; without
             // this the wait would deadlock on the UI thread.
@@ -395,7 +398,7 @@ namespace PortableKanban
 
             // The comparison ignores case, matching Windows paths, so the root shows no parent
             // row.
-            if (path.ToLower() != _root.ToLower())
+            if (CurrentPath.ToLower() != _root.ToLower())
             {
                 ListViewItem item = new ListViewItem(_levelUp);
                 item.Tag = new FileListViewItem { ItemInfo = info.Parent, IsDirectory = true };
@@ -526,7 +529,7 @@ namespace PortableKanban
                 Invoke((MethodInvoker)delegate {
                     // Rows are matched by their displayed name, so two rows with the same text
                     // resolve to the first one.
-                    lvItem = FindItemWithText(name, false, 0, true);
+                    lvItem = FindItemWithText(name, false, 0, false);
                 });
 
                 if (lvItem != null)
@@ -566,10 +569,11 @@ namespace PortableKanban
                     DirectoryInfo di = (DirectoryInfo)item.ItemInfo;
                     if (_useSmallIcons)
                     {
-                        // Small icons are added from the worker thread, but large icons are added
-                        // through Invoke on the UI thread.
-                        if (!_smallIcons.Images.ContainsKey(di.FullName))
-                            _smallIcons.Images.Add(di.FullName, Shell.GetIcon(di.FullName, false));
+                        // Icons are added to the image lists through Invoke on the UI thread.
+                        Invoke((MethodInvoker)delegate {
+                            if (!_smallIcons.Images.ContainsKey(di.FullName))
+                                _smallIcons.Images.Add(di.FullName, Shell.GetIcon(di.FullName, false));
+                        });
                     }
                     else
                     {
@@ -586,8 +590,10 @@ namespace PortableKanban
                     FileInfo fi = (FileInfo)item.ItemInfo;
                     if (_useSmallIcons)
                     {
-                        if (!_smallIcons.Images.ContainsKey(fi.FullName))
-                            _smallIcons.Images.Add(fi.FullName, Shell.GetIcon(fi.FullName, false));
+                        Invoke((MethodInvoker)delegate {
+                            if (!_smallIcons.Images.ContainsKey(fi.FullName))
+                                _smallIcons.Images.Add(fi.FullName, Shell.GetIcon(fi.FullName, false));
+                        });
                     }
                     else
                     {
@@ -606,7 +612,7 @@ namespace PortableKanban
                 // The name is looked up on the UI thread, and the image key and type text are then
                 // set in a second Invoke.
                 Invoke((MethodInvoker)delegate {
-                    lvItem = FindItemWithText(name, false, 0, true);
+                    lvItem = FindItemWithText(name, false, 0, false);
                 });
 
                 if (lvItem != null)

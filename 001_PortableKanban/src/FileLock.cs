@@ -71,7 +71,8 @@ namespace PortableKanban
 		{
 			try
 			{
-				using (FileStream fileStream = File.Create(lockFile))
+				// CreateNew fails when another session has just written the file.
+				using (FileStream fileStream = new FileStream(lockFile, FileMode.CreateNew))
 				{
 					JsonSerializer.SerializeToStream<FileLock.LockInfo>(new FileLock.LockInfo(), fileStream);
 				}

@@ -31,7 +31,7 @@ namespace PortableKanban {
 
             // If the rectangle lies wholly off every screen, the intersection is empty and the
             // form keeps its default start position.
-            if (!bounds.IsEmpty) {
+            if (bounds.Width > 0 && bounds.Height > 0) {
                 form.StartPosition = FormStartPosition.Manual;
                 form.SetDesktopBounds(bounds.X, bounds.Y, bounds.Width, bounds.Height);
             }

@@ -10,12 +10,15 @@ namespace PortableKanban
 	{
 		protected override void OnPaint(PaintEventArgs e)
 		{
-			StringFormat format = new StringFormat();
-			format.Alignment = StringAlignment.Center;
-			format.LineAlignment = StringAlignment.Center;
-			format.Trimming = StringTrimming.EllipsisCharacter;
-			format.FormatFlags = StringFormatFlags.NoWrap;
-			e.Graphics.DrawString(this.Text, this.Font, new SolidBrush(this.ForeColor), new RectangleF(0, 0, this.Bounds.Width, this.Bounds.Height), format);
+			using (StringFormat format = new StringFormat())
+			using (SolidBrush brush = new SolidBrush(this.ForeColor))
+			{
+				format.Alignment = StringAlignment.Center;
+				format.LineAlignment = StringAlignment.Center;
+				format.Trimming = StringTrimming.EllipsisCharacter;
+				format.FormatFlags = StringFormatFlags.NoWrap;
+				e.Graphics.DrawString(this.Text, this.Font, brush, new RectangleF(0, 0, this.Bounds.Width, this.Bounds.Height), format);
+			}
 		}
 	}
 }

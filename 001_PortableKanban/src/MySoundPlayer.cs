@@ -33,6 +33,8 @@ namespace PortableKanban
 		/// </summary>
 		public void PlayLooping(int count)
 		{
+			// An earlier loop still playing is stopped first.
+			Stop();
 			_threadSound = new Thread(PlaySoundThread);
 			_count = count;
 			_threadSound.Start();
@@ -52,15 +54,20 @@ namespace PortableKanban
 
 		protected virtual void PlaySoundThread()
 		{
-			// IsPlaying stays true while the loop runs and is not reset if the thread is aborted.
+			// IsPlaying stays true while the loop runs, and is reset also when the thread is aborted.
 			_isPlaying = true;
 
-			for (int i = 0; i < _count; i++)
+			try
 			{
-				PlaySync();
+				for (int i = 0; i < _count; i++)
+				{
+					PlaySync();
+				}
 			}
-
-			_isPlaying = false;
+			finally
+			{
+				_isPlaying = false;
+			}
 		}
 	}
 }

@@ -71,7 +71,8 @@ namespace PortableKanban
 
 						Process cleanup = new Process();
 						cleanup.StartInfo.FileName = workingAssemblyLocation;
-						cleanup.StartInfo.Arguments = "/CLEANUP";
+						// The cleanup waits for this process, so its executable is no longer in use.
+						cleanup.StartInfo.Arguments = "/CLEANUP " + Process.GetCurrentProcess().Id;
 						cleanup.Start();
 						SingleInstance.Release();
 						return;
@@ -80,7 +81,12 @@ namespace PortableKanban
 					if (args[0] == "/CLEANUP")
 					{
 						// Removing the Update folder keeps the check below from starting another
-						// update on this run.
+						// update on this run. The updater that started this run has to exit first.
+						if (args.Length > 1)
+						{
+							try { Process.GetProcessById(Int32.Parse(args[1])).WaitForExit(); }
+							catch (ArgumentException) { }
+						}
 						Directory.Delete(updateDirectory, true);
 					}
 				}

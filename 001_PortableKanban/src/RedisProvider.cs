@@ -63,6 +63,7 @@ namespace PortableKanban
 					}
 					finally
 					{
+						_client.Dispose();
 						_client = null;
 					}
 				}

@@ -27,8 +27,7 @@ namespace PortableKanban
 			{
 				try
 				{
-					RegistryKey key = Registry.CurrentUser.OpenSubKey(_runKey, false);
-
+					using (RegistryKey key = Registry.CurrentUser.OpenSubKey(_runKey, false))
 					if (key != null)
 					{
 						string value = (string)key.GetValue(_runValueName);
@@ -88,15 +87,13 @@ namespace PortableKanban
 			{
 				try
 				{
-					RegistryKey key = Registry.CurrentUser.OpenSubKey(_protocolKey, false);
-
+					using (RegistryKey key = Registry.CurrentUser.OpenSubKey(_protocolKey, false))
 					if (key != null)
 					{
-						key = key.OpenSubKey(_openKey, false);
-
 						// A missing default value makes ToLower throw, and the catch below turns
-						// that into false.
-						if (key != null && ((string)key.GetValue(String.Empty)).ToLower().StartsWith(Application.ExecutablePath.ToLower()))
+						// that into false. The path may stand in quotes.
+						using (RegistryKey command = key.OpenSubKey(_openKey, false))
+						if (command != null && ((string)command.GetValue(String.Empty)).TrimStart('"').ToLower().StartsWith(Application.ExecutablePath.ToLower()))
 						{
 							return true;
 						}
@@ -112,41 +109,34 @@ namespace PortableKanban
 				{
 					if (value == true)
 					{
-						RegistryKey key = Registry.CurrentUser.CreateSubKey(_protocolKey);
-
+						using (RegistryKey key = Registry.CurrentUser.CreateSubKey(_protocolKey))
 						if (key != null)
 						{
 							key.SetValue(String.Empty, "URL: PK Protocol");
 							key.SetValue("URL Protocol", String.Empty);
 							// The command key goes under the protocol key, so deleting the
 							// protocol tree removes both.
-							key = key.CreateSubKey(_openKey);
-
-							if (key != null)
+							using (RegistryKey command = key.CreateSubKey(_openKey))
+							if (command != null)
 							{
-								// %1 is left unquoted, so a link that contains spaces splits into
-								// several arguments.
-								key.SetValue(String.Empty, Application.ExecutablePath + " --id %1");
-								key.Close();
+								// Both the path and %1 are quoted, so a link that contains spaces
+								// stays one argument.
+								command.SetValue(String.Empty, "\"" + Application.ExecutablePath + "\" --id \"%1\"");
 							}
 						}
 					}
 					else
 					{
-						RegistryKey key = Registry.CurrentUser.OpenSubKey(_protocolKey, false);
-
+						using (RegistryKey key = Registry.CurrentUser.OpenSubKey(_protocolKey, false))
 						if (key != null)
 						{
-							key = key.OpenSubKey(_openKey, false);
-
 							// The tree is deleted only when the handler points at this executable,
 							// which leaves another copy's registration in place.
-							if (key != null && ((string)key.GetValue(String.Empty)).ToLower().StartsWith(Application.ExecutablePath.ToLower()))
+							using (RegistryKey command = key.OpenSubKey(_openKey, false))
+							if (command != null && ((string)command.GetValue(String.Empty)).TrimStart('"').ToLower().StartsWith(Application.ExecutablePath.ToLower()))
 							{
 								Registry.CurrentUser.DeleteSubKeyTree(_protocolKey, false);
 							}
-
-							key.Close();
 						}
 					}
 				}

@@ -238,8 +238,12 @@ namespace PortableKanban
 		public override bool Equals(object obj)
 		{
 			// Two objects count as equal only when their BinaryFormatter outputs match byte for
-			// byte. Any field difference, or an object of another type, gives different bytes and
-			// so returns false.
+			// byte. Any field difference gives different bytes and so returns false.
+			if (!(obj is RoamingSettings))
+			{
+				return false;
+			}
+
 			using (MemoryStream stream = new MemoryStream())
 			{
 				BinaryFormatter formatter = new BinaryFormatter();
@@ -1709,12 +1713,31 @@ namespace PortableKanban
 			return false;
 		}
 
+		/// <summary>
+		/// Persisted encrypted under the name "EmailSenderPassword". The plain EmailSenderPassword
+		/// property is not a data member.
+		/// </summary>
+		[DataMember(Name = "EmailSenderPassword")]
+		[Browsable(false)]
+		public string EmailSenderEncPassword { get; set; }
+
 		[Category(_catAlerts)]
 		[Browsable(false)]
 		[DisplayName("Sender password")]
 		[Description("Sender e-mail password.")]
 		[PasswordPropertyText(true)]
-		public string EmailSenderPassword { get; set; }
+		[IgnoreDataMember]
+		public string EmailSenderPassword
+		{
+			get
+			{
+				return Crypto.Decrypt(EmailSenderEncPassword);
+			}
+			set
+			{
+				EmailSenderEncPassword = Crypto.Encrypt(value);
+			}
+		}
 
 		private bool ShouldSerializeEmailSenderPassword()
 		{
@@ -2347,9 +2370,14 @@ namespace PortableKanban
 					{
 						_time = TimeSpan.Zero;
 					}
+					else
+					{
+						_time = (TimeSpan)value;
+					}
 
-					// Blocks until the drop-down closes. Only the time of day of the picker's
-					// value is returned.
+					// The picker opens at the current value. Blocks until the drop-down closes.
+					// Only the time of day of the picker's value is returned.
+					_picker.Value = DateTime.Today + _time;
 					_editorService.DropDownControl(_picker);
 					value = _picker.Value.TimeOfDay;
 				}

@@ -101,6 +101,8 @@ namespace PortableKanban
             try
             {
                 _progress = 0;
+                // The version check's client is done with; a new one downloads the update.
+                _webClient.Dispose();
                 _webClient = new WebClient();
                 _webClient.DownloadFileCompleted += new AsyncCompletedEventHandler(DownloadCompleted);
                 _webClient.DownloadProgressChanged += ProgressChanged;
@@ -129,9 +131,10 @@ namespace PortableKanban
         {
             try
             {
-                var zipFile = new ZipFile(_updateFile);
-                zipFile.ExtractAll(Data.Paths.Update, ExtractExistingFileAction.OverwriteSilently);
-                zipFile.Dispose();
+                using (var zipFile = new ZipFile(_updateFile))
+                {
+                    zipFile.ExtractAll(Data.Paths.Update, ExtractExistingFileAction.OverwriteSilently);
+                }
                 Cleanup();
                 Application.Restart();
             }
@@ -161,20 +164,22 @@ namespace PortableKanban
         {
             try
             {
-                var zipFile = new ZipFile();
-                zipFile.AddSelectedFiles("name = *.exe OR name = *.dll OR name = *.pk3 OR name = *.pdf OR name = *.cfg", Application.StartupPath, string.Empty);
-                zipFile.AddSelectedFiles("name = *.dll", Data.Paths.Plugins, "Plugins");
-                var saveOptions = new SelfExtractorSaveOptions();
-                saveOptions.Copyright = AssemblyAttributeAccessors.AssemblyCopyright;
-                saveOptions.Description = AssemblyAttributeAccessors.AssemblyDescription + " - SFX Archive";
-                saveOptions.ExtractExistingFile = ExtractExistingFileAction.OverwriteSilently;
-                saveOptions.FileVersion = new Version(AssemblyAttributeAccessors.AssemblyVersion);
-                saveOptions.Flavor = SelfExtractorFlavor.WinFormsApplication;
-                saveOptions.ProductName = AssemblyAttributeAccessors.AssemblyProduct;
-                saveOptions.ProductVersion = AssemblyAttributeAccessors.AssemblyVersion;
-                saveOptions.Quiet = true;
-                saveOptions.SfxExeWindowTitle = "Install " + Application.ProductName + (string.IsNullOrWhiteSpace(boardCaption) ? string.Empty : " (" + boardCaption + ")");
-                zipFile.SaveSelfExtractor(sfxFile, saveOptions);
+                using (var zipFile = new ZipFile())
+                {
+                    zipFile.AddSelectedFiles("name = *.exe OR name = *.dll OR name = *.pk3 OR name = *.pdf OR name = *.cfg", Application.StartupPath, string.Empty);
+                    zipFile.AddSelectedFiles("name = *.dll", Data.Paths.Plugins, "Plugins");
+                    var saveOptions = new SelfExtractorSaveOptions();
+                    saveOptions.Copyright = AssemblyAttributeAccessors.AssemblyCopyright;
+                    saveOptions.Description = AssemblyAttributeAccessors.AssemblyDescription + " - SFX Archive";
+                    saveOptions.ExtractExistingFile = ExtractExistingFileAction.OverwriteSilently;
+                    saveOptions.FileVersion = new Version(AssemblyAttributeAccessors.AssemblyVersion);
+                    saveOptions.Flavor = SelfExtractorFlavor.WinFormsApplication;
+                    saveOptions.ProductName = AssemblyAttributeAccessors.AssemblyProduct;
+                    saveOptions.ProductVersion = AssemblyAttributeAccessors.AssemblyVersion;
+                    saveOptions.Quiet = true;
+                    saveOptions.SfxExeWindowTitle = "Install " + Application.ProductName + (string.IsNullOrWhiteSpace(boardCaption) ? string.Empty : " (" + boardCaption + ")");
+                    zipFile.SaveSelfExtractor(sfxFile, saveOptions);
+                }
             }
             catch(Exception ex)
             {

@@ -1160,8 +1160,9 @@ namespace PortableKanban
 
             // Backup success or failure comes only from the bool that Kanban.Backup returns.
             Cursor = Cursors.WaitCursor;
+            LocalFileProvider provider = new LocalFileProvider(dialog.FileName, this);
 
-            if (Kanban.Backup(new LocalFileProvider(dialog.FileName, this)))
+            if (Kanban.Backup(provider))
             {
                 Cursor = Cursors.Default;
                 MessageBox.Show(this, "Data is successfully saved to file: \"" + dialog.FileName + "\".", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -1171,6 +1172,8 @@ namespace PortableKanban
                 Cursor = Cursors.Default;
                 MessageBox.Show(this, "Failed to backup data to file: \"" + dialog.FileName + "\".", Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
+
+            provider.Dispose();
         }
 
         private void buttonRestoreData_Click(object sender, EventArgs e)

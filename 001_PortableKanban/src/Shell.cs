@@ -187,9 +187,12 @@ namespace PortableKanban
                 Point point = new Point(0, 0);
                 dt.DragEnter(data, 0, point, ref pdwEffect);
                 dt.Drop(data, 0, point, ref pdwEffect);
+                Marshal.ReleaseComObject(dt);
+                Marshal.ReleaseComObject(sf);
+                Marshal.FreeCoTaskMem(pidl);
 
-                // collect temp files
-                var sourceFiles = Directory.EnumerateFiles(tempPath).ToList();
+                // collect temp files and folders
+                var sourceFiles = Directory.EnumerateFileSystemEntries(tempPath).ToList();
 
                 // move files
                 Dictionary<string, string> nameMappings = null;

@@ -97,7 +97,7 @@ namespace PortableKanban.Data
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return _timeStamp.GetHashCode();
         }
     }
 }

@@ -24,15 +24,18 @@ namespace PortableKanban.Data
 			if (string.IsNullOrEmpty(originalString))
 				return string.Empty;
 
-			var des = new DESCryptoServiceProvider();
-			var memoryStream = new MemoryStream();
-			var cryptoStream = new CryptoStream(memoryStream, des.CreateEncryptor(_rgbKey, _rgbIV), CryptoStreamMode.Write);
-			var streamWriter = new StreamWriter(cryptoStream);
-			streamWriter.Write(originalString);
-			streamWriter.Flush();
-			cryptoStream.FlushFinalBlock();
-			streamWriter.Flush();
-			return Convert.ToBase64String(memoryStream.GetBuffer(), 0, (int)memoryStream.Length);
+			using (var des = new DESCryptoServiceProvider())
+			using (var encryptor = des.CreateEncryptor(_rgbKey, _rgbIV))
+			using (var memoryStream = new MemoryStream())
+			using (var cryptoStream = new CryptoStream(memoryStream, encryptor, CryptoStreamMode.Write))
+			using (var streamWriter = new StreamWriter(cryptoStream))
+			{
+				streamWriter.Write(originalString);
+				streamWriter.Flush();
+				cryptoStream.FlushFinalBlock();
+				streamWriter.Flush();
+				return Convert.ToBase64String(memoryStream.GetBuffer(), 0, (int)memoryStream.Length);
+			}
 		}
 
 		/// <summary>
@@ -45,11 +48,14 @@ namespace PortableKanban.Data
 			if (string.IsNullOrEmpty(cryptedString))
 				return string.Empty;
 
-			var des = new DESCryptoServiceProvider();
-			var memoryStream = new MemoryStream(Convert.FromBase64String(cryptedString));
-			var cryptoStream = new CryptoStream(memoryStream, des.CreateDecryptor(_rgbKey, _rgbIV), CryptoStreamMode.Read);
-			var streamReader = new StreamReader(cryptoStream);
-			return streamReader.ReadToEnd();
+			using (var des = new DESCryptoServiceProvider())
+			using (var decryptor = des.CreateDecryptor(_rgbKey, _rgbIV))
+			using (var memoryStream = new MemoryStream(Convert.FromBase64String(cryptedString)))
+			using (var cryptoStream = new CryptoStream(memoryStream, decryptor, CryptoStreamMode.Read))
+			using (var streamReader = new StreamReader(cryptoStream))
+			{
+				return streamReader.ReadToEnd();
+			}
 		}
 	}
 }

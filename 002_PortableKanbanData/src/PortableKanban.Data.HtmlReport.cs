@@ -358,7 +358,7 @@ namespace PortableKanban.Data
 		{
 			_sb.Append("<td>");
 			_sb.Append(@"<a href=""");
-			_sb.Append(value);
+			_sb.Append(WebUtility.HtmlEncode(value));
 			_sb.Append(@""">");
 			_sb.Append(this.HtmlString(value));
 			_sb.Append(@"</a>");
@@ -386,7 +386,7 @@ namespace PortableKanban.Data
 
 			_sb.Append(">");
 			_sb.Append(@"<a href=""");
-			_sb.Append(value);
+			_sb.Append(WebUtility.HtmlEncode(value));
 			_sb.Append(@""">");
 			_sb.Append(this.HtmlString(value));
 			_sb.Append(@"</a>");

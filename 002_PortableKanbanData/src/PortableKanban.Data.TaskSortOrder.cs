@@ -59,7 +59,7 @@ namespace PortableKanban.Data
 			return new TaskSortOrder
 			{
 				AutoSort = AutoSort,
-				Parameters = new List<Parameter>(Parameters)
+				Parameters = Parameters.Select(x => new Parameter { Field = x.Field, SortOrder = x.SortOrder }).ToList()
 			};
 		}
 
@@ -85,7 +85,7 @@ namespace PortableKanban.Data
 		/// </summary>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return AutoSort.GetHashCode();
 		}
 
 		/// <summary>
@@ -136,7 +136,7 @@ namespace PortableKanban.Data
 			/// </summary>
 			public override int GetHashCode()
 			{
-				return base.GetHashCode();
+				return Field.GetHashCode();
 			}
 		}
 

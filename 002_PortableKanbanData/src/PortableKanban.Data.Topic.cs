@@ -100,7 +100,7 @@ namespace PortableKanban.Data
 		/// </summary>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return _id.GetHashCode();
 		}
 
 		#region Property Validation

@@ -56,8 +56,8 @@ namespace PortableKanban.Data
         }
 
         /// <summary>
-        /// string.Copy gives the clone its own string instance. All other fields are value types
-        /// and copy directly.
+        /// string.Copy gives the clone its own string instance, unless the parameter is null. All
+        /// other fields are value types and copy directly.
         /// </summary>
         public ServiceMessage DeepClone()
         {
@@ -67,7 +67,7 @@ namespace PortableKanban.Data
                 _senderId = this._senderId,
                 _recepientId = this._recepientId,
                 _command = this._command,
-                _parameter = string.Copy(this._parameter),
+                _parameter = this._parameter == null ? null : string.Copy(this._parameter),
                 _timeStamp = this._timeStamp,
             };
         }
@@ -81,13 +81,13 @@ namespace PortableKanban.Data
                 && _senderId.Equals(other._senderId)
                 && _recepientId.Equals(other._recepientId)
                 && _command.Equals(other._command)
-                && _parameter.Equals(other._parameter)
+                && string.Equals(_parameter, other._parameter)
                 && _timeStamp.Equals(other._timeStamp);
         }
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return _id.GetHashCode();
         }
     }
 

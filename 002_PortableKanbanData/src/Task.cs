@@ -483,7 +483,7 @@ namespace PortableKanban.Data
         /// <returns>Hash code generated from this object</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return _id.GetHashCode();
         }
 
         /// <summary>
@@ -649,7 +649,7 @@ namespace PortableKanban.Data
             /// <returns>Hash code generated from this object</returns>
             public override int GetHashCode()
             {
-                return base.GetHashCode();
+                return _text.GetHashCode();
             }
 
             /// <summary>
@@ -817,7 +817,7 @@ namespace PortableKanban.Data
             /// <returns>Hash code generated from this object</returns>
             public override int GetHashCode()
             {
-                return base.GetHashCode();
+                return _created.GetHashCode();
             }
 
             /// <summary>

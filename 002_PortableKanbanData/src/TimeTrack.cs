@@ -198,7 +198,7 @@ namespace PortableKanban.Data
         /// <returns>Hash code generated from this object</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return _id.GetHashCode();
         }
 
         /// <summary>

@@ -118,7 +118,7 @@ namespace PortableKanban.Data
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return _id.GetHashCode();
         }
 
         #region IDataErrorInfo

@@ -226,7 +226,7 @@ namespace PortableKanban.Data
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return _id.GetHashCode();
         }
 
         #region IDataErrorInfo

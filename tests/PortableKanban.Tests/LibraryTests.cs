@@ -11,6 +11,7 @@ using System.Runtime.Serialization;
 using System.Text;
 using System.Threading;
 using System.Web;
+using Microsoft.Win32;
 using System.Windows.Forms;
 using PortableKanban.Data;
 using Xunit;
@@ -59,7 +60,7 @@ namespace PortableKanban.Tests
 			report.BeginTable("Board", new[] { "Task", "Link" });
 			report.BeginTableRow();
 			report.AddTableData("Fish & chips");
-			report.AddTableLink("http://localhost/a?b=1");
+			report.AddTableLink("http://localhost/a?b=1&c=\"2\"");
 			report.EndTableRow();
 			report.EndTable();
 			string title = (string)typeof(HtmlReport).GetField("_title", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(report);
@@ -72,7 +73,7 @@ namespace PortableKanban.Tests
 				string html = File.ReadAllText(file);
 				Assert.Contains("Tasks &lt;done&gt;", html);
 				Assert.Contains("<td>Fish &amp; chips</td>", html);
-				Assert.Contains("<a href=\"http://localhost/a?b=1\">", html);
+				Assert.Contains("<a href=\"http://localhost/a?b=1&amp;c=&quot;2&quot;\">", html);
 				Assert.EndsWith("</html>" + Environment.NewLine, html);
 			}
 			finally
@@ -144,6 +145,10 @@ namespace PortableKanban.Tests
 			{
 				Assert.True(RegistryOptions.RunAtStartup);
 				Assert.True(RegistryOptions.PkProtocolEnabled);
+				using (RegistryKey command = Registry.CurrentUser.OpenSubKey("Software\\Classes\\pk\\shell\\open\\command"))
+				{
+					Assert.Equal("\"" + Application.ExecutablePath + "\" --id \"%1\"", command.GetValue(string.Empty));
+				}
 			}
 			finally
 			{

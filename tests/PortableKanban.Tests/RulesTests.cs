@@ -110,7 +110,11 @@ namespace PortableKanban.Tests
 				object copy = pair[0].GetType().GetMethod("DeepClone").Invoke(pair[0], null);
 				Assert.NotSame(pair[0], copy);
 				Assert.Equal(pair[0], copy);
+				Assert.Equal(pair[0].GetHashCode(), copy.GetHashCode());
 			}
+
+			ServiceMessage message = new ServiceMessage() { Parameter = null };
+			Assert.Equal(message, message.DeepClone());
 		}
 
 		[Fact]

@@ -83,6 +83,7 @@ namespace PortableKanban.Tests
 				});
 
 				Assert.Equal(new[] { "Backlog (1)", "Done (1)" }, ColumnHeaders(form));
+				Assert.False(RegistryOptions.RunAtStartup);
 				form.Close();
 			}
 
