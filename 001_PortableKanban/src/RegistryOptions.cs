@@ -127,16 +127,11 @@ namespace PortableKanban
 					}
 					else
 					{
-						using (RegistryKey key = Registry.CurrentUser.OpenSubKey(_protocolKey, false))
-						if (key != null)
+						// The tree is deleted only when the handler points at this executable,
+						// which leaves another copy's registration in place.
+						if (PkProtocolEnabled)
 						{
-							// The tree is deleted only when the handler points at this executable,
-							// which leaves another copy's registration in place.
-							using (RegistryKey command = key.OpenSubKey(_openKey, false))
-							if (command != null && ((string)command.GetValue(String.Empty)).TrimStart('"').ToLower().StartsWith(Application.ExecutablePath.ToLower()))
-							{
-								Registry.CurrentUser.DeleteSubKeyTree(_protocolKey, false);
-							}
+							Registry.CurrentUser.DeleteSubKeyTree(_protocolKey, false);
 						}
 					}
 				}
