@@ -28,13 +28,13 @@ namespace PortableKanban.Data
         public Guid Id
         {
             get { return _id; }
-            set { SetField<Guid>(ref _id, value); }
+            set { SetField(ref _id, value); }
         }
 
         public int SortOrder
         {
             get { return _sortOrder; }
-            set { SetField<int>(ref _sortOrder, value); }
+            set { SetField(ref _sortOrder, value); }
         }
 
         public string Name
@@ -42,31 +42,31 @@ namespace PortableKanban.Data
             get { return _name; }
             // Null is stored as empty. Assigning null to an empty Name raises no event, and Equals
             // never meets a null here.
-            set { SetField<string>(ref _name, value ?? string.Empty); }
+            set { SetField(ref _name, value ?? string.Empty); }
         }
 
         public CustomFieldType FieldType
         {
             get { return _fieldType; }
-            set { SetField<CustomFieldType>(ref _fieldType, value); }
+            set { SetField(ref _fieldType, value); }
         }
 
         public string DefaultValue
         {
             get { return _defaultValue; }
-            set { SetField<string>(ref _defaultValue, value ?? string.Empty); }
+            set { SetField(ref _defaultValue, value ?? string.Empty); }
         }
 
         public string Values
         {
             get { return _values; }
-            set { SetField<string>(ref _values, value ?? string.Empty); }
+            set { SetField(ref _values, value ?? string.Empty); }
         }
 
         public long TimeStamp
         {
             get { return _timeStamp; }
-            set { SetField<long>(ref _timeStamp, value); }
+            set { SetField(ref _timeStamp, value); }
         }
 
         /// <summary>

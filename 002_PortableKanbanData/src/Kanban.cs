@@ -877,11 +877,7 @@ namespace PortableKanban.Data
             Copy(_instance, kanban);
 
             kanban.Sync();
-            bool status = kanban.Status;
-
-            kanban = null;
-
-            return status;
+            return kanban.Status;
         }
 
         public static bool Restore(KanbanProvider provider)
@@ -895,9 +891,7 @@ namespace PortableKanban.Data
             Copy(kanban, _instance);
 
             _instance.Sync();
-            bool status = _instance.Status;
-
-            return status;
+            return _instance.Status;
         }
 
         private static void Copy(Kanban source, Kanban dest)
@@ -1436,9 +1430,7 @@ namespace PortableKanban.Data
         private string GetTaskSortOrder(string prev, string next)
         {
             string sortOrder = null;
-            string format = "x" + 2.ToString();
-
-            string src_1 = 0.ToString(format);
+            string format = "x2";
 
             int value = _random.Next(1, 255);
 
@@ -1484,7 +1476,7 @@ namespace PortableKanban.Data
                 }
 
                 if (sortOrder == null)
-                    sortOrder = src_1 + next + value.ToString(format);
+                    sortOrder = 0.ToString(format) + next + value.ToString(format);
             }
             else
             {

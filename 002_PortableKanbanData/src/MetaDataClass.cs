@@ -26,7 +26,7 @@ namespace PortableKanban.Data
         {
             // Id is fixed to MetaDataId. The setter discards any assigned value, so every instance
             // reports the same Id whatever was stored or deserialized.
-            get { return MetaDataClass.MetaDataId; }
+            get { return MetaDataId; }
             set { }
         }
 

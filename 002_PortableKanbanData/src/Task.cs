@@ -104,7 +104,7 @@ namespace PortableKanban.Data
         /// <summary>
         /// Task creation timestamp
         /// </summary>
-        private DateTime _created = DateTimeExtensions.RoundMinutes(DateTime.Now);
+        private DateTime _created = DateTime.Now.RoundMinutes();
 
         /// <summary>
         /// Task priority
@@ -734,7 +734,7 @@ namespace PortableKanban.Data
             /// <summary>
             /// Comment creation timestamp
             /// </summary>
-            private DateTime _created = DateTimeExtensions.RoundMinutes(DateTime.Now);
+            private DateTime _created = DateTime.Now.RoundMinutes();
             /// <summary>
             /// Comment creation timestamp
             /// </summary>

@@ -59,7 +59,7 @@ namespace PortableKanban.Data
         /// <summary>
         /// Date and time when the work has been started
         /// </summary>
-        private DateTime _start = DateTimeExtensions.RoundMinutes(DateTime.Now);
+        private DateTime _start = DateTime.Now.RoundMinutes();
         /// <summary>
         /// Date and time when the work has been started
         /// </summary>

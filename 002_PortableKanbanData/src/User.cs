@@ -60,8 +60,8 @@ namespace PortableKanban.Data
         [IgnoreDataMember]
         public string Password
         {
-            get { return (Crypto.Decrypt(EncryptedPassword)); }
-            set { EncryptedPassword = (Crypto.Encrypt(value)); }
+            get { return Crypto.Decrypt(EncryptedPassword); }
+            set { EncryptedPassword = Crypto.Encrypt(value); }
         }        
         
         public UserRole Role
