@@ -57,7 +57,7 @@ namespace PortableKanban
 				ParseRow(scanner, row);
 				// When skipping, the header row still counts toward maxLines, so data rows are
 				// numbered from two.
-				if (counter == 0 && skipFirstRow != false)
+				if (counter == 0 && skipFirstRow)
 				{
 					counter++;
 					continue;
@@ -81,7 +81,7 @@ namespace PortableKanban
 						return String.Empty;
 					// Groups are checked from last to first so the first successful one is the
 					// token's own group, and doubled quotes inside a quoted field collapse to one.
-					return (Tokenizer.Current.Groups).Cast<Group>().Reverse().First(g => g.Success).Value.Replace("\"\"", "\"");
+					return Tokenizer.Current.Groups.Cast<Group>().Reverse().First(g => g.Success).Value.Replace("\"\"", "\"");
 				}
 			}
 
@@ -103,13 +103,13 @@ namespace PortableKanban
 
 			public CsvScanner(string delimiter, string data)
 			{
-				string tokenStr = string.Join("|",
+				string pattern = string.Join("|",
 					  "\"((?:\"\"|[^\"])*)\"",
 					  "(" + delimiter + ")",
 					  @"(\n\r?|\r\n?)",
 					  "([^\"\\n\\r" + delimiter + "]+)"
 				);
-				Tokenizer = Regex.Matches(data, tokenStr, RegexOptions.Compiled | RegexOptions.Singleline).Cast<Match>().GetEnumerator();
+				Tokenizer = Regex.Matches(data, pattern, RegexOptions.Compiled | RegexOptions.Singleline).Cast<Match>().GetEnumerator();
 				HasData = true;
 			}
 		}

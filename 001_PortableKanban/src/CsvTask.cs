@@ -170,16 +170,16 @@ namespace PortableKanban
 			// Tags are joined with ";". A separator follows every tag but the last, even when a
 			// tag id no longer resolves. That keeps positions: tags A, unknown and C become
 			// "A;;C".
-			int L = t.Tags.Count;
+			int count = t.Tags.Count;
 			var sb = new StringBuilder();
-			for (int i = 0; i < L; i++)
+			for (int i = 0; i < count; i++)
 			{
 				Tag tag = _kanban.GetTag(t.Tags[i]);
 				if (tag != null)
 				{
 					sb.Append(tag.Name);
 				}
-				if (i < L - 1 && L > 1)
+				if (i < count - 1 && count > 1)
 				{
 					sb.Append(";");
 				}
@@ -187,254 +187,254 @@ namespace PortableKanban
 			Tags = sb.ToString();
 			// Only the first fifty checklist items have slots. Later items are not exported. Slots
 			// past the item count stay null.
-			L = t.Subtasks.Count;
-			if (L >= 1)
+			count = t.Subtasks.Count;
+			if (count >= 1)
 			{
 				Subtask1 = t.Subtasks[0].Text;
 				// bool.ToString gives "True" or "False", which TryParseBool reads back.
 				Done1 = t.Subtasks[0].Done.ToString();
 			}
-			if (L >= 2)
+			if (count >= 2)
 			{
 				Subtask2 = t.Subtasks[1].Text;
 				Done2 = t.Subtasks[1].Done.ToString();
 			}
-			if (L >= 3)
+			if (count >= 3)
 			{
 				Subtask3 = t.Subtasks[2].Text;
 				Done3 = t.Subtasks[2].Done.ToString();
 			}
-			if (L >= 4)
+			if (count >= 4)
 			{
 				Subtask4 = t.Subtasks[3].Text;
 				Done4 = t.Subtasks[3].Done.ToString();
 			}
-			if (L >= 5)
+			if (count >= 5)
 			{
 				Subtask5 = t.Subtasks[4].Text;
 				Done5 = t.Subtasks[4].Done.ToString();
 			}
-			if (L >= 6)
+			if (count >= 6)
 			{
 				Subtask6 = t.Subtasks[5].Text;
 				Done6 = t.Subtasks[5].Done.ToString();
 			}
-			if (L >= 7)
+			if (count >= 7)
 			{
 				Subtask7 = t.Subtasks[6].Text;
 				Done7 = t.Subtasks[6].Done.ToString();
 			}
-			if (L >= 8)
+			if (count >= 8)
 			{
 				Subtask8 = t.Subtasks[7].Text;
 				Done8 = t.Subtasks[7].Done.ToString();
 			}
-			if (L >= 9)
+			if (count >= 9)
 			{
 				Subtask9 = t.Subtasks[8].Text;
 				Done9 = t.Subtasks[8].Done.ToString();
 			}
-			if (L >= 10)
+			if (count >= 10)
 			{
 				Subtask10 = t.Subtasks[9].Text;
 				Done10 = t.Subtasks[9].Done.ToString();
 			}
-			if (L >= 11)
+			if (count >= 11)
 			{
 				Subtask11 = t.Subtasks[10].Text;
 				Done11 = t.Subtasks[10].Done.ToString();
 			}
-			if (L >= 12)
+			if (count >= 12)
 			{
 				Subtask12 = t.Subtasks[11].Text;
 				Done12 = t.Subtasks[11].Done.ToString();
 			}
-			if (L >= 13)
+			if (count >= 13)
 			{
 				Subtask13 = t.Subtasks[12].Text;
 				Done13 = t.Subtasks[12].Done.ToString();
 			}
-			if (L >= 14)
+			if (count >= 14)
 			{
 				Subtask14 = t.Subtasks[13].Text;
 				Done14 = t.Subtasks[13].Done.ToString();
 			}
-			if (L >= 15)
+			if (count >= 15)
 			{
 				Subtask15 = t.Subtasks[14].Text;
 				Done15 = t.Subtasks[14].Done.ToString();
 			}
-			if (L >= 16)
+			if (count >= 16)
 			{
 				Subtask16 = t.Subtasks[15].Text;
 				Done16 = t.Subtasks[15].Done.ToString();
 			}
-			if (L >= 17)
+			if (count >= 17)
 			{
 				Subtask17 = t.Subtasks[16].Text;
 				Done17 = t.Subtasks[16].Done.ToString();
 			}
-			if (L >= 18)
+			if (count >= 18)
 			{
 				Subtask18 = t.Subtasks[17].Text;
 				Done18 = t.Subtasks[17].Done.ToString();
 			}
-			if (L >= 19)
+			if (count >= 19)
 			{
 				Subtask19 = t.Subtasks[18].Text;
 				Done19 = t.Subtasks[18].Done.ToString();
 			}
-			if (L >= 20)
+			if (count >= 20)
 			{
 				Subtask20 = t.Subtasks[19].Text;
 				Done20 = t.Subtasks[19].Done.ToString();
 			}
-			if (L >= 21)
+			if (count >= 21)
 			{
 				Subtask21 = t.Subtasks[20].Text;
 				Done21 = t.Subtasks[20].Done.ToString();
 			}
-			if (L >= 22)
+			if (count >= 22)
 			{
 				Subtask22 = t.Subtasks[21].Text;
 				Done22 = t.Subtasks[21].Done.ToString();
 			}
-			if (L >= 23)
+			if (count >= 23)
 			{
 				Subtask23 = t.Subtasks[22].Text;
 				Done23 = t.Subtasks[22].Done.ToString();
 			}
-			if (L >= 24)
+			if (count >= 24)
 			{
 				Subtask24 = t.Subtasks[23].Text;
 				Done24 = t.Subtasks[23].Done.ToString();
 			}
-			if (L >= 25)
+			if (count >= 25)
 			{
 				Subtask25 = t.Subtasks[24].Text;
 				Done25 = t.Subtasks[24].Done.ToString();
 			}
-			if (L >= 26)
+			if (count >= 26)
 			{
 				Subtask26 = t.Subtasks[25].Text;
 				Done26 = t.Subtasks[25].Done.ToString();
 			}
-			if (L >= 27)
+			if (count >= 27)
 			{
 				Subtask27 = t.Subtasks[26].Text;
 				Done27 = t.Subtasks[26].Done.ToString();
 			}
-			if (L >= 28)
+			if (count >= 28)
 			{
 				Subtask28 = t.Subtasks[27].Text;
 				Done28 = t.Subtasks[27].Done.ToString();
 			}
-			if (L >= 29)
+			if (count >= 29)
 			{
 				Subtask29 = t.Subtasks[28].Text;
 				Done29 = t.Subtasks[28].Done.ToString();
 			}
-			if (L >= 30)
+			if (count >= 30)
 			{
 				Subtask30 = t.Subtasks[29].Text;
 				Done30 = t.Subtasks[29].Done.ToString();
 			}
-			if (L >= 31)
+			if (count >= 31)
 			{
 				Subtask31 = t.Subtasks[30].Text;
 				Done31 = t.Subtasks[30].Done.ToString();
 			}
-			if (L >= 32)
+			if (count >= 32)
 			{
 				Subtask32 = t.Subtasks[31].Text;
 				Done32 = t.Subtasks[31].Done.ToString();
 			}
-			if (L >= 33)
+			if (count >= 33)
 			{
 				Subtask33 = t.Subtasks[32].Text;
 				Done33 = t.Subtasks[32].Done.ToString();
 			}
-			if (L >= 34)
+			if (count >= 34)
 			{
 				Subtask34 = t.Subtasks[33].Text;
 				Done34 = t.Subtasks[33].Done.ToString();
 			}
-			if (L >= 35)
+			if (count >= 35)
 			{
 				Subtask35 = t.Subtasks[34].Text;
 				Done35 = t.Subtasks[34].Done.ToString();
 			}
-			if (L >= 36)
+			if (count >= 36)
 			{
 				Subtask36 = t.Subtasks[35].Text;
 				Done36 = t.Subtasks[35].Done.ToString();
 			}
-			if (L >= 37)
+			if (count >= 37)
 			{
 				Subtask37 = t.Subtasks[36].Text;
 				Done37 = t.Subtasks[36].Done.ToString();
 			}
-			if (L >= 38)
+			if (count >= 38)
 			{
 				Subtask38 = t.Subtasks[37].Text;
 				Done38 = t.Subtasks[37].Done.ToString();
 			}
-			if (L >= 39)
+			if (count >= 39)
 			{
 				Subtask39 = t.Subtasks[38].Text;
 				Done39 = t.Subtasks[38].Done.ToString();
 			}
-			if (L >= 40)
+			if (count >= 40)
 			{
 				Subtask40 = t.Subtasks[39].Text;
 				Done40 = t.Subtasks[39].Done.ToString();
 			}
-			if (L >= 41)
+			if (count >= 41)
 			{
 				Subtask41 = t.Subtasks[40].Text;
 				Done41 = t.Subtasks[40].Done.ToString();
 			}
-			if (L >= 42)
+			if (count >= 42)
 			{
 				Subtask42 = t.Subtasks[41].Text;
 				Done42 = t.Subtasks[41].Done.ToString();
 			}
-			if (L >= 43)
+			if (count >= 43)
 			{
 				Subtask43 = t.Subtasks[42].Text;
 				Done43 = t.Subtasks[42].Done.ToString();
 			}
-			if (L >= 44)
+			if (count >= 44)
 			{
 				Subtask44 = t.Subtasks[43].Text;
 				Done44 = t.Subtasks[43].Done.ToString();
 			}
-			if (L >= 45)
+			if (count >= 45)
 			{
 				Subtask45 = t.Subtasks[44].Text;
 				Done45 = t.Subtasks[44].Done.ToString();
 			}
-			if (L >= 46)
+			if (count >= 46)
 			{
 				Subtask46 = t.Subtasks[45].Text;
 				Done46 = t.Subtasks[45].Done.ToString();
 			}
-			if (L >= 47)
+			if (count >= 47)
 			{
 				Subtask47 = t.Subtasks[46].Text;
 				Done47 = t.Subtasks[46].Done.ToString();
 			}
-			if (L >= 48)
+			if (count >= 48)
 			{
 				Subtask48 = t.Subtasks[47].Text;
 				Done48 = t.Subtasks[47].Done.ToString();
 			}
-			if (L >= 49)
+			if (count >= 49)
 			{
 				Subtask49 = t.Subtasks[48].Text;
 				Done49 = t.Subtasks[48].Done.ToString();
 			}
-			if (L >= 50)
+			if (count >= 50)
 			{
 				Subtask50 = t.Subtasks[49].Text;
 				Done50 = t.Subtasks[49].Done.ToString();
@@ -1049,7 +1049,7 @@ namespace PortableKanban
 				// The order of the alternatives matters. Quoted is tried first, so an opening
 				// quote never starts an unquoted run. The unquoted class excludes quotes, line
 				// breaks and the delimiter, so a run stops at any of them.
-				var formExpr = string.Join("|"
+				var pattern = string.Join("|"
 					, "\"((?:\"\"|[^\"])*)\""  //Quoted 
 					, "(" + delimiter + ")"			   //Delimiter
 					, "(\\n\\r?|\\r\\n?)"      //EOL 
@@ -1058,7 +1058,7 @@ namespace PortableKanban
 				// Compiled speeds up repeated matching at the cost of a slower first build.
 				// Singleline lets a quoted field hold line breaks, because [^"] already matches
 				// newlines inside quotes.
-				Tokenizer = System.Text.RegularExpressions.Regex.Matches(data, formExpr
+				Tokenizer = System.Text.RegularExpressions.Regex.Matches(data, pattern
 						, RegexOptions.Compiled | RegexOptions.Singleline)
 							.Cast<Match>().GetEnumerator();
 				// This is set true before any MoveNext, so that the first call to Next can

@@ -27,8 +27,8 @@ namespace PortableKanban
 					{
 						// A fresh LockInfo describes this session, so the lock is granted again
 						// only when SID, machine, user and program path all match the file.
-						FileLock.LockInfo lockInfo = new FileLock.LockInfo();
-						FileLock.LockInfo fileLockInfo = JsonSerializer.DeserializeFromStream<FileLock.LockInfo>(fileStream);
+						LockInfo lockInfo = new LockInfo();
+						LockInfo fileLockInfo = JsonSerializer.DeserializeFromStream<LockInfo>(fileStream);
 
 						_isLocked = lockInfo.Equals(fileLockInfo);
 					}
@@ -74,7 +74,7 @@ namespace PortableKanban
 				// CreateNew fails when another session has just written the file.
 				using (FileStream fileStream = new FileStream(lockFile, FileMode.CreateNew))
 				{
-					JsonSerializer.SerializeToStream<FileLock.LockInfo>(new FileLock.LockInfo(), fileStream);
+					JsonSerializer.SerializeToStream(new LockInfo(), fileStream);
 				}
 
 				_isLocked = true;
@@ -118,9 +118,9 @@ namespace PortableKanban
 				if (obj == null)
 					return false;
 
-				if (obj is FileLock.LockInfo)
+				if (obj is LockInfo)
 				{
-					FileLock.LockInfo lockInfo = obj as FileLock.LockInfo;
+					LockInfo lockInfo = obj as LockInfo;
 
 					return
 						(lockInfo.SID == SID &&

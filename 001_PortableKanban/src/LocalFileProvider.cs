@@ -69,16 +69,12 @@ namespace PortableKanban {
                 serializer = new JsonSerializer<Cache>();
                 reader = new StreamReader(filename, Encoding.UTF8);
                 _cache = serializer.DeserializeFromReader(reader);
-                serializer = null;
                 reader.Close();
                 reader = null;
                 return true;
             } catch (Exception ex) {
                 message = ex.Message;
             } finally {
-                if (serializer != null) {
-                    serializer = null;
-                }
                 if (reader != null) {
                     reader.Close();
                     reader = null;
@@ -106,7 +102,6 @@ namespace PortableKanban {
                 if (File.Exists(DataPath)) {
                     writer = new StreamWriter(_tempPath, false, Encoding.UTF8);
                     serializer.SerializeToWriter(_cache, writer);
-                    serializer = null;
                     writer.Close();
                     writer = null;
                     File.Replace(_tempPath, DataPath, _backupPath);
@@ -124,9 +119,6 @@ namespace PortableKanban {
                 _status = false;
                 MessageBox.Show(_owner, "Failed to save data to file: \"" + DataPath + "\"\n\n" + ex.Message, Application.ProductName, MessageBoxButtons.OK, MessageBoxIcon.Error);
             } finally {
-                if (serializer != null) {
-                    serializer = null;
-                }
                 if (writer != null) {
                     writer.Close();
                     writer = null;

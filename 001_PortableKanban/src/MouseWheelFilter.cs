@@ -18,12 +18,12 @@ namespace PortableKanban
 		{
 			if(m.Msg == 522 || m.Msg == 526) // WM_MOUSEWHEEL = 0x20A, WM_MOUSEHWHEEL = 0x20E
 			{
-				IntPtr intPtr = Win32.WindowFromPoint((Win32.POINT)new Point((int)(long)m.LParam));
+				IntPtr window = Win32.WindowFromPoint((Win32.POINT)new Point((int)(long)m.LParam));
 				// Only forwards when the pointer is over a different window than the one receiving
 				// the message, which avoids resending it to itself.
-				if(intPtr != m.HWnd)
+				if(window != m.HWnd)
 				{
-					Win32.SendMessage(intPtr, m.Msg, m.WParam, m.LParam);
+					Win32.SendMessage(window, m.Msg, m.WParam, m.LParam);
 					return true;
 				}
 			}

@@ -426,7 +426,7 @@ namespace PortableKanban
 									// id.
 									if (channel == _updateChannel && updateMessage.ClientId != Guid.Empty && updateMessage.ClientId != _clientId) //ignore self
 									{
-										((Form1)Application.OpenForms[0]).Invoke(new Action<UpdateMessage>(ProcessUpdateMessage), (object)updateMessage);
+										((Form1)Application.OpenForms[0]).Invoke(new Action<UpdateMessage>(ProcessUpdateMessage), updateMessage);
 									}
 								}
 								catch (Exception)

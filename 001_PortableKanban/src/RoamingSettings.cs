@@ -29,7 +29,7 @@ namespace PortableKanban
 	[Serializable]
 	public sealed class RoamingSettings
 	{
-		#region Source_Category_Attributes
+		#region Category Names
 
 		/// <summary>
 		/// Each category name starts with tabs, and a tab sorts before any letter, so the property
@@ -51,13 +51,13 @@ namespace PortableKanban
 
 		#endregion
 
-		#region Source_Private_Fields
+		#region Private Fields
 
 		private DataSourceOption _dataSource;
 		private int _dbPort;
 		private int _dbIndex;
 		private bool _flushChanges;
-		private uint _cardHeight;
+		private uint _cardLines;
 		private int _progressIncrement;
 		private int _smtpPort = 587;
 		private int _smtpTimeout = 5;
@@ -316,7 +316,7 @@ namespace PortableKanban
 			}
 		}
 
-		#region Source_Category_Data
+		#region Data
 
 		[Category(_catData)]
 		[DisplayName("Data source")]
@@ -513,7 +513,7 @@ namespace PortableKanban
 
 		#endregion
 
-		#region Source_Category_Board
+		#region Board
 
 		[Category(_catBoard)]
 		[DisplayName("Board name")]
@@ -570,7 +570,7 @@ namespace PortableKanban
 
 		#endregion
 
-		#region Source_Category_Views
+		#region Views
 
 		[Category(_catViews)]
 		[DisplayName("Font")]
@@ -604,7 +604,7 @@ namespace PortableKanban
 
 		#endregion
 
-		#region Source_Category_Headers
+		#region Headers
 
 		[Category(_catHeaders)]
 		[DisplayName("Font")]
@@ -678,7 +678,7 @@ namespace PortableKanban
 
 		#endregion
 
-		#region Source_Category_Tasks
+		#region Tasks
 
 		[Category(_catTasks)]
 		[DisplayName("Font")]
@@ -698,12 +698,12 @@ namespace PortableKanban
 			get
 			{
 				// Height is at least one line, and a stored 0 reads back as 1.
-				_cardHeight = Math.Max(1, _cardHeight);
-				return _cardHeight;
+				_cardLines = Math.Max(1, _cardLines);
+				return _cardLines;
 			}
 			set
 			{
-				_cardHeight = Math.Max(1, value);
+				_cardLines = Math.Max(1, value);
 			}
 		}
 
@@ -1091,7 +1091,7 @@ namespace PortableKanban
 
 		#endregion
 
-		#region Source_Category_TaskInfo
+		#region Task Info
 
 		[Category(_catInfo)]
 		[DisplayName("Show info")]
@@ -1255,7 +1255,7 @@ namespace PortableKanban
 
 		#endregion
 
-		#region Source_Category_Tooltips
+		#region Task Tooltips
 
 		[Category(_catTooltips)]
 		[DisplayName("Show tooltips")]
@@ -1422,7 +1422,7 @@ namespace PortableKanban
 
 		#endregion
 
-		#region Source_Category_Timer
+		#region Timer
 
 		[Category(_catTimer)]
 		[DisplayName("Work interval")]
@@ -1486,7 +1486,7 @@ namespace PortableKanban
 
 		#endregion
 
-		#region Source_Category_Alert
+		#region Alerts
 
 		[Category(_catAlerts)]
 		[DisplayName("Alert assignees on new tasks")]
@@ -1567,7 +1567,6 @@ namespace PortableKanban
 				SetBrowsableAttribute("EmailNewTaskSubject", isEmail);
 				SetBrowsableAttribute("EmailEditedTaskSubject", isEmail);
 				SetBrowsableAttribute("EmailDeletedTaskSubject", isEmail);
-				SetBrowsableAttribute("EmailEditedTaskSubject", isEmail);
 				SetBrowsableAttribute("EmailMovedTaskSubject", isEmail);
 				SetBrowsableAttribute("EmailSignature", isEmail);
 			}
@@ -1836,7 +1835,7 @@ namespace PortableKanban
 
 		#endregion
 
-		#region Source_Category_Plugins
+		#region Plugins
 
 		/// <summary>
 		/// Not persisted as a data member. It is rebuilt by SavePluginSettings whenever a plugin is
@@ -1936,7 +1935,7 @@ namespace PortableKanban
 
 		#endregion
 
-		#region Source_Category_Misc
+		#region Miscellaneous
 
 		[Category(_catMisc)]
 		[DisplayName("Auto logon")]
@@ -2098,10 +2097,10 @@ namespace PortableKanban
 					PluginInfo info = pair.Value;
 					CustomClass pluginSettings = new CustomClass();
 
-					foreach (KeyValuePair<string, PluginPropertyInfo> pair2 in info.PropertiesInfo)
+					foreach (KeyValuePair<string, PluginPropertyInfo> propertyPair in info.PropertiesInfo)
 					{
-						string name = pair2.Key;
-						PluginPropertyInfo propInfo = pair2.Value;
+						string name = propertyPair.Key;
+						PluginPropertyInfo propInfo = propertyPair.Value;
 						// This reads PluginsSettings[id][name] with no key check. It relies on
 						// SavePluginSettings having written both dictionaries from the same set of
 						// property names.
@@ -2149,7 +2148,7 @@ namespace PortableKanban
 		public bool ReportIncludeTimeTracks { get; set; }
 		#endregion
 
-		#region Source_Enums
+		#region Enums
 
 		public enum RightClickOption
 		{
@@ -2200,7 +2199,7 @@ namespace PortableKanban
 		}
 		#endregion
 
-		#region Source_Classes
+		#region Classes
 
 		[Serializable]
 		public sealed class PluginPropertyInfo
@@ -2354,7 +2353,7 @@ namespace PortableKanban
 
 			public void Dispose()
 			{
-				((IDisposable)_picker).Dispose();
+				_picker.Dispose();
 			}
 
 			public override object EditValue(ITypeDescriptorContext context, IServiceProvider provider, object value)

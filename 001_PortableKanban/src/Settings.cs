@@ -10,7 +10,6 @@ using System.Text;
 using System.ComponentModel;
 using PortableKanban.Data;
 using ServiceStack.Text;
-using System.Threading;
 namespace PortableKanban
 {
 	[Serializable]
@@ -24,17 +23,17 @@ namespace PortableKanban
 		{
 			get
 			{
-				if (Settings._instance == null)
+				if (_instance == null)
 				{
-					lock (Settings._syncRoot)
+					lock (_syncRoot)
 					{
-						if (Settings._instance == null)
+						if (_instance == null)
 						{
-							Settings._instance = Settings.Load();
+							_instance = Load();
 						}
 					}
 				}
-				return Settings._instance;
+				return _instance;
 			}
 		}
 		[IgnoreDataMember]
@@ -60,28 +59,18 @@ namespace PortableKanban
 			{
 				try
 				{
-					Settings.SetJsonSerializationRoutines();
+					SetJsonSerializationRoutines();
 					JsonSerializer<Settings> serializer = new JsonSerializer<Settings>();
 					using (StreamReader streamReader = new StreamReader(Paths.ConfigFile, Encoding.UTF8))
 					{
 						Settings settings = serializer.DeserializeFromReader(streamReader);
 						settings.LoadStatus = true;
 						settings.SaveStatus = true;
-						// Load runs inside the Instance getter's lock; Monitor is reentrant, so
+						// Load runs inside the Instance getter's lock; the lock is reentrant, so
 						// taking _syncRoot again on the same thread does not block.
-						object syncRoot = Settings._syncRoot;
-						bool lockTaken = false;
-						try
+						lock (_syncRoot)
 						{
-							Monitor.Enter(syncRoot, ref lockTaken);
-							Settings._instance = settings;
-						}
-						finally
-						{
-							if (lockTaken)
-							{
-								Monitor.Exit(syncRoot);
-							}
+							_instance = settings;
 						}
 					}
 				}
@@ -91,33 +80,22 @@ namespace PortableKanban
 			}
 			// Reached when the file is absent or reading or parsing it throws; defaults replace
 			// it, and LoadStatus stays false.
-			if (Settings._instance == null)
+			if (_instance == null)
 			{
-				object syncRoot2 = Settings._syncRoot;
-				bool lockTaken2 = false;
-				try
+				lock (_syncRoot)
 				{
-					Monitor.Enter(syncRoot2, ref lockTaken2);
-					Settings._instance = new Settings();
-				}
-				finally
-				{
-					if (lockTaken2)
-					{
-						Monitor.Exit(syncRoot2);
-					}
+					_instance = new Settings();
 				}
 			}
-			return Settings._instance;
+			return _instance;
 		}
 		public void Save()
 		{
 			StreamWriter streamWriter = null;
-			JsonSerializer<Settings> jsonSerializer = null;
 			try
 			{
-				Settings.SetJsonSerializationRoutines();
-				jsonSerializer = new JsonSerializer<Settings>();
+				SetJsonSerializationRoutines();
+				JsonSerializer<Settings> jsonSerializer = new JsonSerializer<Settings>();
 				// Overwrites the file in place; a failure during writing can leave it partial, and
 				// SaveStatus turns false.
 				streamWriter = new StreamWriter(Paths.ConfigFile, false, Encoding.UTF8);
@@ -130,14 +108,9 @@ namespace PortableKanban
 			}
 			finally
 			{
-				if (jsonSerializer != null)
-				{
-					jsonSerializer = null;
-				}
 				if (streamWriter != null)
 				{
 					streamWriter.Close();
-					streamWriter = null;
 				}
 			}
 		}
@@ -156,17 +129,17 @@ namespace PortableKanban
 			{
 				// Settings are kept per host: an unknown host gets fresh defaults added to the
 				// map, so the next Save writes them.
-				if (this.LocalSettingsMap.ContainsKey(Settings.MachineName))
+				if (this.LocalSettingsMap.ContainsKey(MachineName))
 				{
-					return this.LocalSettingsMap[Settings.MachineName];
+					return this.LocalSettingsMap[MachineName];
 				}
 				LocalSettings localSettings = new LocalSettings();
-				this.LocalSettingsMap[Settings.MachineName] = localSettings;
+				this.LocalSettingsMap[MachineName] = localSettings;
 				return localSettings;
 			}
 			set
 			{
-				this.LocalSettingsMap[Settings.MachineName] = value;
+				this.LocalSettingsMap[MachineName] = value;
 			}
 		}
 		public Dictionary<string, LocalSettings> LocalSettingsMap
@@ -178,37 +151,37 @@ namespace PortableKanban
 		{
 			get
 			{
-				if (Settings._machineName != null)
+				if (_machineName != null)
 				{
-					return Settings._machineName;
+					return _machineName;
 				}
 				// Tries the DNS host name, then Environment.MachineName, then "Unknown", so the
 				// map key is never null or blank.
-				if (string.IsNullOrWhiteSpace(Settings._machineName))
+				if (string.IsNullOrWhiteSpace(_machineName))
 				{
 					try
 					{
-						Settings._machineName = Dns.GetHostName();
+						_machineName = Dns.GetHostName();
 					}
 					catch
 					{
 					}
 				}
-				if (string.IsNullOrWhiteSpace(Settings._machineName))
+				if (string.IsNullOrWhiteSpace(_machineName))
 				{
 					try
 					{
-						Settings._machineName = Environment.MachineName;
+						_machineName = Environment.MachineName;
 					}
 					catch
 					{
 					}
 				}
-				if (string.IsNullOrWhiteSpace(Settings._machineName))
+				if (string.IsNullOrWhiteSpace(_machineName))
 				{
-					Settings._machineName = "Unknown";
+					_machineName = "Unknown";
 				}
-				return Settings._machineName;
+				return _machineName;
 			}
 		}
 		/// <summary>

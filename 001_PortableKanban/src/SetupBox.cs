@@ -363,7 +363,7 @@ namespace PortableKanban
             gridUsers.AutoGenerateColumns = false;
 
             DataGridViewTextBoxColumn userColumnId = new DataGridViewTextBoxColumn();
-            tagColumnId.HeaderText = userColumnId.DataPropertyName = userColumnId.Name = "Id";
+            userColumnId.HeaderText = userColumnId.DataPropertyName = userColumnId.Name = "Id";
             userColumnId.Visible = false;
             gridUsers.Columns.Add(userColumnId);
 
@@ -390,11 +390,11 @@ namespace PortableKanban
             userColumnRole.FlatStyle = FlatStyle.Flat;
 
             List<Tuple<UserRole, string>> roleComboSource = new List<Tuple<UserRole, string>>();
-            EnumConverter cnv = new MyEnumConverter(typeof(UserRole));
+            EnumConverter converter = new MyEnumConverter(typeof(UserRole));
 
             foreach (UserRole role in Enum.GetValues(typeof(UserRole)))
             {
-                roleComboSource.Add(new Tuple<UserRole, string>(role, (string)(cnv.ConvertTo(role, typeof(string)))));
+                roleComboSource.Add(new Tuple<UserRole, string>(role, (string)converter.ConvertTo(role, typeof(string))));
             }
 
             userColumnRole.DataSource = roleComboSource;
@@ -555,10 +555,10 @@ namespace PortableKanban
             }
             else if (propertyName == "Group")
             {
-                var cell1 = (DataGridViewDisableButtonCell)gridPersons.Rows[e.RowIndex].Cells["Members"];
-                var cell2 = (DataGridViewCheckBoxCell)gridPersons.Rows[e.RowIndex].Cells["Group"];
+                var membersCell = (DataGridViewDisableButtonCell)gridPersons.Rows[e.RowIndex].Cells["Members"];
+                var groupCell = (DataGridViewCheckBoxCell)gridPersons.Rows[e.RowIndex].Cells["Group"];
                 // The Members button is enabled only while the row is a group.
-                cell1.Enabled = (bool)cell2.Value;
+                membersCell.Enabled = (bool)groupCell.Value;
                 gridPersons.InvalidateRow(e.RowIndex);
             }
             else if (propertyName == "Members")
@@ -590,14 +590,14 @@ namespace PortableKanban
 
             if (propertyName == "Members")
             {
-                var cell1 = (DataGridViewDisableButtonCell)gridPersons.Rows[e.RowIndex].Cells["Members"];
-                var cell2 = (DataGridViewCheckBoxCell)gridPersons.Rows[e.RowIndex].Cells["Group"];
+                var membersCell = (DataGridViewDisableButtonCell)gridPersons.Rows[e.RowIndex].Cells["Members"];
+                var groupCell = (DataGridViewCheckBoxCell)gridPersons.Rows[e.RowIndex].Cells["Group"];
 
                 // Formatting also keeps the button state in step with Group, so rows that are
                 // bound or loaded show the right state without being clicked first.
-                if (cell1.Enabled != (bool)cell2.Value)
+                if (membersCell.Enabled != (bool)groupCell.Value)
                 {
-                    cell1.Enabled = (bool)cell2.Value;
+                    membersCell.Enabled = (bool)groupCell.Value;
                     gridPersons.InvalidateRow(e.RowIndex);
                 }
 
@@ -633,7 +633,7 @@ namespace PortableKanban
         {
             // CurrentCellAddress.X is the column index and Y is the row; the cell's column is kept
             // while the row moves.
-            int currentRowIndex = gridColumns.CurrentCellAddress.X;
+            int currentColumnIndex = gridColumns.CurrentCellAddress.X;
             int selectedRowIndex = gridColumns.CurrentCellAddress.Y;
 
             // The top row cannot move up; the bottom row cannot move down (see the Down handler).
@@ -645,7 +645,7 @@ namespace PortableKanban
                 // is then set again, because the grid loses its place when the list changes.
                 _columns.RemoveAt(selectedRowIndex);
                 _columns.Insert(selectedRowIndex - 1, column);
-                gridColumns.CurrentCell = gridColumns.Rows[selectedRowIndex - 1].Cells[currentRowIndex];
+                gridColumns.CurrentCell = gridColumns.Rows[selectedRowIndex - 1].Cells[currentColumnIndex];
 
                 // Selection is put back only if the row was selected before the move.
                 if (selected)
@@ -657,7 +657,7 @@ namespace PortableKanban
 
         private void buttonMoveDownColumn_Click(object sender, EventArgs e)
         {
-            int currentRowIndex = gridColumns.CurrentCellAddress.X;
+            int currentColumnIndex = gridColumns.CurrentCellAddress.X;
             int selectedRowIndex = gridColumns.CurrentCellAddress.Y;
 
             // The last real row is _columns.Count - 1; the new-row placeholder after it is
@@ -668,7 +668,7 @@ namespace PortableKanban
                 Column column = _columns[selectedRowIndex];
                 _columns.RemoveAt(selectedRowIndex);
                 _columns.Insert(selectedRowIndex + 1, column);
-                gridColumns.CurrentCell = gridColumns.Rows[selectedRowIndex + 1].Cells[currentRowIndex];
+                gridColumns.CurrentCell = gridColumns.Rows[selectedRowIndex + 1].Cells[currentColumnIndex];
 
                 if (selected)
                 {
@@ -764,7 +764,6 @@ namespace PortableKanban
 
         private void buttonDeleteColumn_Click(object sender, EventArgs e)
         {
-            int currentRowIndex = gridColumns.CurrentCellAddress.X;
             int selectedRowIndex = gridColumns.CurrentCellAddress.Y;
 
             if (selectedRowIndex < 0) { return; }
@@ -776,7 +775,6 @@ namespace PortableKanban
 
         private void buttonDeleteTopic_Click(object sender, EventArgs e)
         {
-            int currentRowIndex = gridTopics.CurrentCellAddress.X;
             int selectedRowIndex = gridTopics.CurrentCellAddress.Y;
 
             if (selectedRowIndex < 0) { return; }
@@ -787,7 +785,6 @@ namespace PortableKanban
 
         private void buttonDeletePerson_Click(object sender, EventArgs e)
         {
-            int currentRowIndex = gridPersons.CurrentCellAddress.X;
             int selectedRowIndex = gridPersons.CurrentCellAddress.Y;
 
             if (selectedRowIndex < 0) { return; }
@@ -798,7 +795,6 @@ namespace PortableKanban
 
         private void buttonDeleteView_Click(object sender, EventArgs e)
         {
-            int currentRowIndex = gridViews.CurrentCellAddress.X;
             int selectedRowIndex = gridViews.CurrentCellAddress.Y;
 
             if (selectedRowIndex < 0) { return; }
@@ -817,7 +813,7 @@ namespace PortableKanban
 
         private void buttonMoveUpView_Click(object sender, EventArgs e)
         {
-            int currentRowIndex = gridViews.CurrentCellAddress.X;
+            int currentColumnIndex = gridViews.CurrentCellAddress.X;
             int selectedRowIndex = gridViews.CurrentCellAddress.Y;
 
             if (selectedRowIndex > 0)
@@ -826,7 +822,7 @@ namespace PortableKanban
                 View view = _views[selectedRowIndex];
                 _views.RemoveAt(selectedRowIndex);
                 _views.Insert(selectedRowIndex - 1, view);
-                gridViews.CurrentCell = gridViews.Rows[selectedRowIndex - 1].Cells[currentRowIndex];
+                gridViews.CurrentCell = gridViews.Rows[selectedRowIndex - 1].Cells[currentColumnIndex];
 
                 if (selected)
                 {
@@ -837,7 +833,7 @@ namespace PortableKanban
 
         private void buttonMoveDownView_Click(object sender, EventArgs e)
         {
-            int currentRowIndex = gridViews.CurrentCellAddress.X;
+            int currentColumnIndex = gridViews.CurrentCellAddress.X;
             int selectedRowIndex = gridViews.CurrentCellAddress.Y;
 
             if (selectedRowIndex >= 0 && selectedRowIndex < _views.Count - 1)
@@ -846,7 +842,7 @@ namespace PortableKanban
                 View view = _views[selectedRowIndex];
                 _views.RemoveAt(selectedRowIndex);
                 _views.Insert(selectedRowIndex + 1, view);
-                gridViews.CurrentCell = gridViews.Rows[selectedRowIndex + 1].Cells[currentRowIndex];
+                gridViews.CurrentCell = gridViews.Rows[selectedRowIndex + 1].Cells[currentColumnIndex];
 
                 if (selected)
                 {
@@ -917,7 +913,6 @@ namespace PortableKanban
 
         private void buttonDeleteTag_Click(object sender, EventArgs e)
         {
-            int currentRowIndex = gridTags.CurrentCellAddress.X;
             int selectedRowIndex = gridTags.CurrentCellAddress.Y;
 
             if (selectedRowIndex < 0) { return; }
@@ -1109,7 +1104,6 @@ namespace PortableKanban
 
         private void buttonDeleteUser_Click(object sender, EventArgs e)
         {
-            int currentRowIndex = gridUsers.CurrentCellAddress.X;
             int selectedRowIndex = gridUsers.CurrentCellAddress.Y;
 
             if (selectedRowIndex < 0) { return; }
@@ -1480,11 +1474,11 @@ namespace PortableKanban
                 {
                     // Tag names in the cell are split on ';'. For example, "ui;bug" gives two
                     // tags, and a name not yet known creates a new tag.
-                    string[] tagnames = st.Tags.Split(new char[] { ';' }).ToList().ToArray();
+                    string[] tagnames = st.Tags.Split(new char[] { ';' });
 
                     foreach (string tagname in tagnames)
                     {
-                        Tag tag = tags.Find(delegate (Tag x) { return x.Name.CompareTo(tagname) == 0; }); ;
+                        Tag tag = tags.Find(delegate (Tag x) { return x.Name.CompareTo(tagname) == 0; });
 
                         if (tag == null)
                         {

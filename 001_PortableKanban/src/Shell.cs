@@ -163,7 +163,7 @@ namespace PortableKanban
             try
             {
                 // the final list of files if files are moved
-                var filesGot = new List<string>();
+                var movedFiles = new List<string>();
 
                 // create temp directory
                 tempPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
@@ -207,13 +207,11 @@ namespace PortableKanban
                         string movedFilePath;
                         if (nameMappings != null && nameMappings.TryGetValue(filePath, out movedFilePath))
                         { filePath = movedFilePath; }
-                        filesGot.Add(filePath);
+                        movedFiles.Add(filePath);
                     }
-                    files = filesGot;
+                    files = movedFiles;
                 }
             }
-            catch
-            { throw; }
             finally
             {
                 if (tempPath != null)

@@ -36,15 +36,15 @@ namespace PortableKanban
 		/// <param name="_channel">#channel or @user.</param>
 		/// <param name="_username">Username how bot is displayed.</param>
 		/// <param name="_text">Text message, supports markdown.</param>
-		public void PostMessage(string _channel, string _username, string _text)
+		public void PostMessage(string channel, string username, string text)
 		{
 			using (var client = new WebClient())
 			{
 				var payload = new payload
 				{
-					channel = _channel,
-					username = _username,
-					text = _text
+					channel = channel,
+					username = username,
+					text = text
 				};
 				// The JSON goes into a form field named "payload", not into the request body.
 				string serializedPayload = new JsonSerializer<payload>().SerializeToString(payload);
