@@ -16,12 +16,12 @@ namespace PortableKanban {
             _status = false;
             var recovered = false;
             var exists = File.Exists(DataPath);
-            var tempExists = File.Exists(_tempPath);
-            var backupExists = File.Exists(_backupPath);
+            var tempExists = File.Exists(TempPath);
+            var backupExists = File.Exists(BackupPath);
             string message = string.Empty;
             string file = string.Empty;
 
-            if (!_fileLock.TryAquireLock(_lockPath)) {
+            if (!_fileLock.TryAquireLock(LockPath)) {
                 return;
             }
             // On a first run with no files, the lock is kept so that Sync can create the data
@@ -33,10 +33,10 @@ namespace PortableKanban {
                 _status = Load(file = DataPath, out message);
             }
             if (!_status && tempExists) {
-                recovered = _status = Load(file = _tempPath, out message);
+                recovered = _status = Load(file = TempPath, out message);
             }
             if (!_status && backupExists) {
-                recovered = _status = Load(file = _backupPath, out message);
+                recovered = _status = Load(file = BackupPath, out message);
             }
             // recovered is true only when the main file was missing or failed to parse and a copy
             // loaded instead.
@@ -100,14 +100,14 @@ namespace PortableKanban {
                 // previous data file as .bak. If the process stops mid-save, .tmp or .bak remains
                 // for the constructor to recover from.
                 if (File.Exists(DataPath)) {
-                    writer = new StreamWriter(_tempPath, false, Encoding.UTF8);
+                    writer = new StreamWriter(TempPath, false, Encoding.UTF8);
                     serializer.SerializeToWriter(_cache, writer);
                     writer.Close();
                     writer = null;
-                    File.Replace(_tempPath, DataPath, _backupPath);
+                    File.Replace(TempPath, DataPath, BackupPath);
                     // File.Replace has already moved .tmp into place, so this normally finds
                     // nothing. File.Delete does not throw for a missing file.
-                    File.Delete(_tempPath);
+                    File.Delete(TempPath);
                 } else {
                     // On the first save there is no previous file to back up, so it is written
                     // directly.
@@ -146,19 +146,19 @@ namespace PortableKanban {
             }
         }
 
-        private string _tempPath {
+        private string TempPath {
             get {
                 return DataPath + ".tmp";
             }
         }
 
-        private string _backupPath {
+        private string BackupPath {
             get {
                 return DataPath + ".bak";
             }
         }
 
-        private string _lockPath {
+        private string LockPath {
             get {
                 return DataPath + ".lock";
             }

@@ -1060,7 +1060,7 @@ namespace PortableKanban
                 {
                     // The report file name carries a timestamp, for example
                     // Checking_20240131_142500.txt, so reports do not overwrite each other.
-                    string strReportFile = Path.Combine(Data.Paths.Checkings, ("Checking_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".txt"));
+                    string strReportFile = Path.Combine(Paths.Checkings, "Checking_" + DateTime.Now.ToString("yyyyMMdd_HHmmss") + ".txt");
                     StreamWriter writer = null;
 
                     try
