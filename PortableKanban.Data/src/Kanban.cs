@@ -1018,14 +1018,14 @@ namespace PortableKanban.Data
             CurrentViewId = viewId;
         }
 
-        public IOrderedEnumerable<Task> SortTasks(IEnumerable<Task> src, TaskSortOrder tso)
+        public IOrderedEnumerable<Task> SortTasks(IEnumerable<Task> src, TaskSortOrder taskOrder)
         {
             if (src == null)
                 return null;
 
             IOrderedEnumerable<Task> ordered = null;
 
-            if (tso.AutoSort && tso.Parameters.Count > 0)
+            if (taskOrder.AutoSort && taskOrder.Parameters.Count > 0)
             {
                 ordered = src.OrderBy(x => 1);
             }
@@ -1034,9 +1034,9 @@ namespace PortableKanban.Data
                 return src.OrderBy(x => x.SortOrder);
             }
 
-            for (int i = 0; i < tso.Parameters.Count; i++)
+            for (int i = 0; i < taskOrder.Parameters.Count; i++)
             {
-                var param = tso.Parameters[i];
+                var param = taskOrder.Parameters[i];
 
                 switch (param.Field)
                 {
@@ -1284,16 +1284,16 @@ namespace PortableKanban.Data
         {
             int count = 0;
 
-            int lt = 0, ft = 0, fv = 0, tr = 0, n = 0;
+            int lostTasks = 0, fixedTasks = 0, fixedViews = 0, deletedTracks = 0, n = 0;
 
             List<Guid> ids = null;
             StringBuilder sb = new StringBuilder();
 
             sb.AppendLine("Checking tasks (1)...");
             ids = Tasks.Where(x => GetColumn(x.ColumnId) == null).Select(x => x.Id).ToList();
-            lt = ids.Count;
+            lostTasks = ids.Count;
 
-            if (lt > 0)
+            if (lostTasks > 0)
             {
                 sb.AppendLine(ids.Count + " lost task(s) found:\n");
 
@@ -1347,22 +1347,22 @@ namespace PortableKanban.Data
 
                 if (count > 0)
                 {
-                    ft++;
+                    fixedTasks++;
                     StoreTask(task);
                 }
             }
 
-            if (ft > 0)
-                sb.AppendLine(ft + " task(s) fixed.");
+            if (fixedTasks > 0)
+                sb.AppendLine(fixedTasks + " task(s) fixed.");
 
             sb.AppendLine("Checking tracking records...");
             ids = TimeTracks.Where(x => GetTask(x.TaskId) == null).Select(x => x.Id).ToList();
-            tr = ids.Count;
+            deletedTracks = ids.Count;
 
-            if (tr > 0)
+            if (deletedTracks > 0)
             {
                 DeleteTimeTracks(ids);
-                sb.AppendLine(tr + " tracking record(s) deleted.");
+                sb.AppendLine(deletedTracks + " tracking record(s) deleted.");
             }
 
             sb.AppendLine("Checking views...");
@@ -1394,14 +1394,14 @@ namespace PortableKanban.Data
                 if (count > 0)
                 {
                     StoreView(view);
-                    fv++;
+                    fixedViews++;
                 }
             }
 
-            if (fv > 0)
-                sb.AppendLine(fv + " view(s) fixed.");
+            if (fixedViews > 0)
+                sb.AppendLine(fixedViews + " view(s) fixed.");
 
-            problems = lt + ft + tr + fv;
+            problems = lostTasks + fixedTasks + deletedTracks + fixedViews;
             sb.AppendLine("Done. " + problems + " problem(s) found.");
             report = sb.ToString();
 
